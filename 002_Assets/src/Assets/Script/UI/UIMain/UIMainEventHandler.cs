@@ -1,0 +1,7 @@
+using UnityEngine;
+
+using Dorvotra.UI;
+
+public class UIMainEventHandler : MonoBehaviour
+{
+}

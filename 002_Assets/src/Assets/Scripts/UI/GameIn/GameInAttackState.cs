@@ -1,0 +1,34 @@
+using UnityEngine;
+using Dorvotra.UI;
+
+public class GameInAttackState : UINormalState
+{
+    string rootObjectName=  "GamInAttackObject";
+    public override string Key()
+    {
+        return rootObjectName;
+    }
+
+    public override void Enter(UIState state, params object[] objects)
+    {
+        Debug.Log("GameInAttackState="+objects.Length);
+       SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Enter(state,objects);
+    }
+
+    public override void Exit(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Exit(state, objects);
+    }
+
+    public override void Resume(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Enter(state, objects);
+    }
+
+    public override void Suspend(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName).Exit(state, objects);
+
+    }
+
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+using Dorvotra.UI;
+
+using System.Collections;
+using System.Collections.Generic;
+
+public class UIStoreState : UICoroutineState
+{
+    private string rootObjectName = "UIStore";
+
+    public UIStoreState()
+        : base()
+    {
+    }
+
+    public override string Key()
+    {
+        return "UIStore";
+    }
+
+    public override IEnumerator Enter(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName)
+            .Enter(state, objects);
+
+        yield return null;
+    }
+
+    public override IEnumerator Exit(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName)
+            .PreExit(state, objects);
+
+        yield return new WaitForSeconds(animTime);
+
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName)
+            .Exit(state, objects);
+    }
+
+    public override IEnumerator Resume(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName)
+            .Resume(state, objects);
+
+        yield return null;
+    }
+
+    public override IEnumerator Suspend(UIState state, params object[] objects)
+    {
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName)
+            .PreSuspend(state, objects);
+
+        yield return new WaitForSeconds(animTime);
+
+        SingletonUnity<UIOjectManager>.Instance.FindComponent<UIObject>(rootObjectName)
+            .Suspend(state, objects);
+    }
+}
