@@ -14,12 +14,12 @@ namespace Dorvotra.UI
         public UIState currentState;
         public Dictionary<string, UIState> uiStateDict;
 
-        protected List<Dialog> DialogList;
+        protected List<Dialog> DialogList = new List<Dialog>();
         private GameObject ToastDialogObject;
         
         public abstract void Init();
 
-        public virtual void OpenDialog(string dialogName, Action<System.Object> Yes, Action<System.Object> No , params System.Object[] objects)
+        public virtual void OpenDialog(string dialogName, Action<System.Object> Yes = null, Action<System.Object> No = null , params System.Object[] objects)
         {
             Dialog dialog = SingletonUnity<UIOjectManager>.Instance.FindComponent<Dialog>(dialogName);
             if (!DialogList.Contains(dialog))

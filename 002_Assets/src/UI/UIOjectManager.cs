@@ -28,6 +28,7 @@ public class UIOjectManager : SingletonUnity<UIOjectManager>
         }
         GameObject mPre = Resources.Load(path + name) as GameObject;
         GameObject mObj = Instantiate(mPre) as GameObject;
+        mObj.name = name;
         mObj.transform.parent = transform;
         mObj.transform.localScale = Vector3.one;
         mGameObejcts.Add(mObj);

@@ -816,7 +816,7 @@ public class UIStoreObject : UIObject
         {
             return;
         }
-        if (assetBase.ErroCode == DownLoadManager.ErrorCode.None)
+        if (assetBase.ErroCode == DownLoadManager.ErrorCode.OK)
         {
             SingletonUnity<UIShowWeaponModel>.Instance.CreateWeapon(mWeaponTableData, weaponPosition, weaponAngel, 1f);
             NGUITools.SetActive(WeaponDownloadingObject, false);

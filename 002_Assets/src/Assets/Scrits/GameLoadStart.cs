@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
+namespace Dorvotra {
 public class Handler : SingletonDontDestoryUnity<Handler> {
 
 
@@ -29,4 +30,5 @@ public class Handler : SingletonDontDestoryUnity<Handler> {
 	
 
 	
+}
 }

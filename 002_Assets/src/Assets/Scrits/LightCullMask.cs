@@ -20,7 +20,7 @@ public class LightCullMask : SingletonUnity<LightCullMask> {
 			}
 
 			RenderSettings.ambientLight = ambientcolor;
-			if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() == PerformanceManager.PerformanceLevel.Hight)
+			if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() == PerformanceManager.PerformanceLevel.High)
 			{
 				RenderSettings.fog = true;
 				RenderSettings.fogColor = fogColor;

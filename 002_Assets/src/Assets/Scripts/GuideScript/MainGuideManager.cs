@@ -2,7 +2,6 @@
 using UnityEngine;
 using Dorvotra.Guide;
 using Dorvotra.UI;
-using JalraVo;
 public class MainGuideManager : GuideManager
 {
     public static MainGuideManager Instance;
@@ -731,7 +730,7 @@ public class MainGuideManager : GuideManager
         public override void OnStart()
         {
             WeaponData weaponData = DataManager.GetWeaponTableData(PlayerDataManager.GetCurrentUseWeapon()).BaseData;
-            if (weaponData.weaponType == WeaponType.Rifle)
+            if (weaponData.weaponType == WeaponData.WeaponType.Rifle)
             {
                 isBuy = false;
                 

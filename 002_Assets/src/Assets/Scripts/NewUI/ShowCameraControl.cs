@@ -34,14 +34,14 @@ public class ShowCameraControl : SingletonUnity<ShowCameraControl> {
     }
 
     public void BlurLookScene(bool enable) {
-        if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() > PerformanceManager.PerformaceLevel.LowEnd) {
+        if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() > PerformanceManager.PerformanceLevel.Low) {
             blurEffect.enabled = enable;
         }
     }
 
     public void SetWeaponStore(bool enable) {
         if (weaponStoreObject != null) {
-            if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() > PerformanceManager.PerformaceLevel.LowestEnd) {
+            if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() > PerformanceManager.PerformanceLevel.Lowest) {
                 if (weaponStoreObject.active != enable) {
                     weaponStoreObject.SetActiveRecursively(enable);
                 }

@@ -242,7 +242,7 @@ public class UIShootObject : UIObject
 
 	private void UpdateShotButton()
 	{
-		if (this.isStartShot && this.player.Weapon.CurrentWeaponData.weaponAction == WeaponData.WeaponAction.Aim)
+		if (this.isStartShot && this.player.Weapon.CurrentWeaponData.weaponAction == WeaponData.WeaponAction.Auto)
 		{
 			SingletonDontDestoryUnity<GameManger>.Instance.Player.SetTouchEvent(Player.TouchEvent.Shoot);
 		}
@@ -268,7 +268,7 @@ public class UIShootObject : UIObject
 
 	private void SetGameHelper()
 	{
-		if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() <= PerformanceLevel.Low)
+		if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() <= PerformanceManager.PerformanceLevel.Low)
 		{
 			this.thremaluse = false;
 			NGUITools.SetActive(this.UIInfraredGameObject, false);

@@ -1,4 +1,3 @@
-using Dorvotra.UA;
 using Dorvotra.UI;
 using System;
 using System.Collections.Generic;

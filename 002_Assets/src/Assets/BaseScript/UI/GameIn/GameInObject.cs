@@ -497,7 +497,7 @@ public class GameInObject : UIObject
     }
     private void UpdateShotButton()
     {
-        if (isStartShot && player.Weapon.CurrentWeaponData.weaponAction == WeaponData.WeaponAction.None)
+        if (isStartShot && player.Weapon.CurrentWeaponData.weaponAction == WeaponData.WeaponAction.Auto)
         {
             SingletonDontDestoryUnity<GameManger>.Instance.Player.SetTouchEvent(Player.TouchEvent.Shoot);
         }
@@ -741,7 +741,7 @@ public class GameInObject : UIObject
         }
 
         if (SingletonDontDestoryUnity<GameManger>.Instance.MyLevelManager.CurrentLevelData.animType ==
-            LevelData.AnimalType.Common)
+            AnimalData.AnimalType.Common)
         {
             UIDrinkButton.isEnabled = false;
         }

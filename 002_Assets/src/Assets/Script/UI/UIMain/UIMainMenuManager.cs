@@ -83,7 +83,7 @@ public class UIMainMenuManager : UIManager
 
 	void LoadScene()
 	{
-        if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() < PerformanceManager.PerformanceLevel.MIDDLE)
+        if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() < PerformanceManager.PerformanceLevel.Medium)
         {
         }
         else
@@ -174,7 +174,7 @@ public class UIMainMenuManager : UIManager
 		yield return null;
 		SingletonDontDestoryUnity<GameManger>.Instance.HideFakeLoading();
 		
-        if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() != PerformanceManager.PerformanceLevel.LOWER)
+        if(Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel() != PerformanceManager.PerformanceLevel.Low)
         {
 		    yield return async;
 		    yield return null;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class UIGoldMenuState : UICoroutineState {
     
-    string rootObjectName = GameObjectName.UIGoldMenu;
+    string rootObjectName = "UIGoldMenu";
 
 	public override string Key()
 	{

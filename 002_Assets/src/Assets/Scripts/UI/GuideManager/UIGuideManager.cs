@@ -144,7 +144,7 @@ public class UIGuideManager : SingletonUnity<UIGuideManager>
     }
 
 
-    public void HightLightSprite(GameObject obj, int depth, bool isShowArrrow)
+    public void HightLightSprite(GameObject obj, int depth, bool isShowArrrow = false)
     {
         AddPanel(obj, depth);
         if (isShowArrrow)

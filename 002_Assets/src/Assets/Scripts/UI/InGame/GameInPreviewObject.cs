@@ -60,7 +60,7 @@ public class GameInPreviewObject : UIObject
     {
        
         LevelManager levelManager = SingletonDontDestoryUnity<GameManger>.Instance.MyLevelManager;
-        if (levelManager.CurrentLevelData.animType != LevelData.AnimType.None)
+        if (levelManager.CurrentLevelData.animType != AnimalData.AnimalType.None)
         {
             StartCaseCamera();
             ShowObjectInfo();

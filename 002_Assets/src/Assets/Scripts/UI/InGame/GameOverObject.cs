@@ -86,7 +86,7 @@ public class GameOverObject : UIObject
         SetTopMenu(objects);
         SingletonUnity<UIEventHandler>.Instance.RegisterAction(OnDoAction);
         levelManager = SingletonDontDestoryUnity<GameManger>.Instance.MyLevelManager;
-        if (levelManager.CurrentLeveState == LevelManager.LevelState.GameWin)
+        if (levelManager.CurrentLeveState == LevelManager.LevelState.Won)
         {
             GuiedJudge(levelManager.CurrentLevelData);
             RetryButtonParent.SetActiveRecursively(false);            
@@ -188,7 +188,7 @@ public class GameOverObject : UIObject
         itemGobj1.transform.localEulerAngles = Vector3.zero;
         GameOverItem items = itemGobj1.GetComponent<GameOverItem>();
         ItemList.Add(items);
-        if (levelManager.CurrentLeveState == LevelManager.LevelState.GameWin)
+        if (levelManager.CurrentLeveState == LevelManager.LevelState.Won)
         {
             items.InitItem(name[0], levelManager.GetLevelReward(), 1, 0);
         }
@@ -297,7 +297,7 @@ public class GameOverObject : UIObject
         }
         BottomContainer.animation.Play("UIBottomIn");
         uiscroView.enabled = true;
-        if (levelManager.CurrentLeveState == LevelManager.LevelState.GameWin
+        if (levelManager.CurrentLeveState == LevelManager.LevelState.Won
             && levelManager.CurrentLevelData.medalValue > 0)
         {
             UIUnlockStartObject.SetActiveRecursively(true);
@@ -307,7 +307,7 @@ public class GameOverObject : UIObject
 
         if (!PlayerDataManager.GetBaseGuideState())
         {
-            if (levelManager.CurrentLeveState == LevelManager.LevelState.GameWin)
+            if (levelManager.CurrentLeveState == LevelManager.LevelState.Won)
             {
                 MainGuideManager.Instance.StartGuide<MainGuideManager.BaseGuideSuccess>(0.3f);
             }
@@ -329,7 +329,7 @@ public class GameOverObject : UIObject
 
     private void ResumeState()
     {
-        if (levelManager.CurrentLeveState == LevelManager.LevelState.GameWin)
+        if (levelManager.CurrentLeveState == LevelManager.LevelState.Won)
         {
             RetryButtonParent.SetActiveRecursively(false);
             if (levelManager.CurrentLevelData.medalValue > 0)
@@ -396,7 +396,7 @@ public class GameOverObject : UIObject
 
             PlayerDataManager.gameTime = 0;
         }
-        if (levelManager.CurrentLeveState == LevelManager.LevelState.GameWin)
+        if (levelManager.CurrentLeveState == LevelManager.LevelState.Won)
         {
             if (levelManager.CurrentLevelData.medalValue > 0)
             {
@@ -486,6 +486,13 @@ public class GameOverObject : UIObject
     private void ClickOk(object t)
     {
         ClickRetryButton();
+    }
+
+    void VideoCallback()
+    {
+        int state = PlayerDataManager.GetAdsTimes() > 0 ? 1 : 0;
+        PlayerDataManager.UseAdsTimes();
+        SingletonUnity<Dorvotra.UI.UIManager>.Instance.OpenDialog("UIVideoRewardDialog", null, null, state);
     }
 
     public void RetryGame()

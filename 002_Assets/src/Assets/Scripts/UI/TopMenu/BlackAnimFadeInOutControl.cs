@@ -8,7 +8,7 @@ public class BlackAnimFadeInOutControl : SingletonUnity<BlackAnimFadeInOutContro
     protected override void Awake()
     {
         base.Awake();
-      if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel()>PerformanceLevel.LITTLE&&labelLoading!=null)
+      if (Singleton<PerformanceManager>.Instance.GetCurrentPerFormanceLevel()>PerformanceManager.PerformanceLevel.Lowest&&labelLoading!=null)
       {
           labelLoading.alpha = 0;
       }

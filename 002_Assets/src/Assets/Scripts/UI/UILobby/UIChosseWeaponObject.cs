@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using AdUnionPurePlugin;
-using LitJson;
 
 public class UIChosseWeaponObject : UIObject
 {

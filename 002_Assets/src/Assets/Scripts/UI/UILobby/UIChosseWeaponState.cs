@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Dorvotra.UI;
 using System.Collections.Generic;
-using LitJson;
 
 public class UIChosseWeaponState : UICoroutineState {
 	#region Constant Fields

@@ -573,7 +573,7 @@ public class UIMainMissionObject : UIObject
 			missionKindInfoSprite.spriteName = "mission mode_birds";
             missionKindInfoLabel.text = "Bird Hunting";
 		}
-		else if(levelData.gameMode ==LevelData.GameMode.Bonus_Hunt_Mode)
+		else if(levelData.gameMode ==LevelData.GameMode.Wave_Mode)
 		{
 			//rush
             missionKindInfoSprite.spriteName = "mission mode_rush";
@@ -736,7 +736,7 @@ public class UIMainMissionObject : UIObject
  
         Debug.Log(state);
         string RegionName = mRegionDataList[regionIndex].RegionName;
-        if (state == AssetManager.PackDownLoadState.OK)
+        if (state == AssetManager.PackDownLoadState.SUCCEED)
         {
             
             if (rname == RegionName)

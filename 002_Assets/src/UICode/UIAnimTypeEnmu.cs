@@ -1,0 +1,10 @@
+/// <summary>
+/// The screen animations (UIStoreObject.PlayAnim).
+/// </summary>
+public enum UIAnimTypeEnmu
+{
+    Enter,
+    Resume,
+    PreExit,
+    PreSuspend,
+}

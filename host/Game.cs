@@ -1,0 +1,146 @@
+// The player's part in text: registers the scenes the game loads, plays typed touches and prints the screen.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public class Game
+{
+    private bool quit;
+
+    public bool Quit
+    {
+        get { return quit || Engine.QuitRequested; }
+    }
+
+    public void Boot()
+    {
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Scenes"), "*.txt"))
+        {
+            Engine.RegisterScene(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
+        }
+        Engine.Start("Start");
+        Engine.Run(1f);
+    }
+
+    public string Command(string line)
+    {
+        string[] words = line.Trim().Split(' ');
+        string arg = line.Trim().Substring(words[0].Length).Trim();
+        switch (words[0])
+        {
+            case "click":
+            case "press":
+            case "release":
+                GameObject go = FindActive(arg);
+                if (go == null)
+                {
+                    return "no " + arg + " on the screen\n";
+                }
+                if (words[0] != "release")
+                {
+                    UICamera.SimulatePress(go, true);
+                }
+                if (words[0] != "press")
+                {
+                    UICamera.SimulatePress(go, false);
+                }
+                if (words[0] == "click")
+                {
+                    UICamera.SimulateClick(go);
+                }
+                break;
+            case "touch":
+                Input.SetMouse(new Vector3(Number(words[1]), Number(words[2]), 0f), true);
+                Engine.Frame();
+                Input.SetMouse(Input.mousePosition, false);
+                break;
+            case "drag":
+                Vector3 step = new Vector3(Number(words[1]), Number(words[2]), 0f) / 10f;
+                Input.SetMouse(Input.mousePosition, true);
+                for (int i = 0; i < 10; i++)
+                {
+                    Engine.Frame();
+                    Input.SetMouse(Input.mousePosition + step, true);
+                }
+                Engine.Frame();
+                Input.SetMouse(Input.mousePosition, false);
+                break;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                Input.SetKey(key, true);
+                Engine.Frame();
+                Input.SetKey(key, false);
+                break;
+            case "wait":
+                Engine.Run(Number(arg));
+                return "";
+            case "screen":
+                return Screen();
+            case "quit":
+                quit = true;
+                return "";
+            default:
+                return "commands: click NAME, press NAME, release NAME, touch X Y, drag DX DY, key NAME, wait SECONDS, screen, quit\n";
+        }
+        Engine.Run(1f);
+        return "";
+    }
+
+    private static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+
+    private static GameObject FindActive(string name)
+    {
+        GameObject found = null;
+        foreach (GameObject go in Engine.AllGameObjects())
+        {
+            if (go.activeInHierarchy && go.name == name && (found == null || go.GetComponent<Collider>() != null))
+            {
+                found = go;
+            }
+        }
+        return found;
+    }
+
+    public string Screen()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.Append("scene ").Append(Application.loadedLevelName);
+        if (Dorvotra.UI.UIManager.Instance != null)
+        {
+            sb.Append(", state ").Append(Dorvotra.UI.UIManager.Instance.currStateName);
+        }
+        sb.Append('\n');
+        foreach (GameObject go in Engine.AllGameObjects())
+        {
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
+            if (go.GetComponent<Dialog>() != null)
+            {
+                sb.Append("dialog ").Append(go.name).Append('\n');
+            }
+            UILabel label = go.GetComponent<UILabel>();
+            if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+            {
+                sb.Append("label ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
+            }
+            UISprite sprite = go.GetComponent<UISprite>();
+            if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+            {
+                sb.Append("sprite ").Append(go.name).Append(": ").Append(sprite.spriteName).Append('\n');
+            }
+            if (go.GetComponent<Collider>() != null && (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<UIButton>() != null || go.GetComponent<UIEvent>() != null))
+            {
+                sb.Append("button ").Append(go.name).Append('\n');
+            }
+        }
+        return sb.ToString();
+    }
+}

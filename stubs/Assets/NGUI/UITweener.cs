@@ -1,0 +1,233 @@
+// Stand-in for NGUI's UITweener (the NGUI asset is not available here): the base of the tweens, run frame by frame in Update.
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+	public enum Method
+	{
+		Linear,
+		EaseIn,
+		EaseOut,
+		EaseInOut,
+		BounceIn,
+		BounceOut,
+	}
+
+	public enum Style
+	{
+		Once,
+		Loop,
+		PingPong,
+	}
+
+	public Method method = Method.Linear;
+	public Style style = Style.Once;
+	public bool ignoreTimeScale = true;
+	public float delay = 0f;
+	public float duration = 1f;
+	public bool steeperCurves = false;
+
+	bool mStarted = false;
+	float mStartTime = 0f;
+	float mDuration = 0f;
+	float mAmountPerDelta = 1000f;
+	float mFactor = 0f;
+
+	/// <summary>
+	/// How much the factor moves per second (negative when playing in reverse).
+	/// </summary>
+	public float amountPerDelta
+	{
+		get
+		{
+			if (mDuration != duration)
+			{
+				mDuration = duration;
+				mAmountPerDelta = Mathf.Abs((duration > 0f) ? 1f / duration : 1000f) * Mathf.Sign(mAmountPerDelta);
+			}
+			return mAmountPerDelta;
+		}
+	}
+
+	/// <summary>
+	/// Where the tween is, 0 (from) to 1 (to).
+	/// </summary>
+	public float tweenFactor
+	{
+		get { return mFactor; }
+		set { mFactor = Mathf.Clamp01(value); }
+	}
+
+	protected virtual void Start()
+	{
+		Update();
+	}
+
+	protected virtual void Update()
+	{
+		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
+		float time = ignoreTimeScale ? RealTime.time : Time.time;
+
+		if (!mStarted)
+		{
+			mStarted = true;
+			mStartTime = time + delay;
+		}
+
+		if (time < mStartTime)
+		{
+			return;
+		}
+
+		mFactor += amountPerDelta * delta;
+
+		if (style == Style.Loop)
+		{
+			if (mFactor > 1f)
+			{
+				mFactor -= Mathf.Floor(mFactor);
+			}
+		}
+		else if (style == Style.PingPong)
+		{
+			if (mFactor > 1f)
+			{
+				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
+				mAmountPerDelta = -mAmountPerDelta;
+			}
+			else if (mFactor < 0f)
+			{
+				mFactor = -mFactor;
+				mFactor -= Mathf.Floor(mFactor);
+				mAmountPerDelta = -mAmountPerDelta;
+			}
+		}
+
+		if ((style == Style.Once) && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		{
+			mFactor = Mathf.Clamp01(mFactor);
+			Sample(mFactor, true);
+			enabled = false;
+		}
+		else
+		{
+			Sample(mFactor, false);
+		}
+	}
+
+	protected virtual void OnDisable()
+	{
+		mStarted = false;
+	}
+
+	/// <summary>
+	/// Apply the value at the factor (0 to 1), eased by the method.
+	/// </summary>
+	public void Sample(float factor, bool isFinished)
+	{
+		float val = Mathf.Clamp01(factor);
+
+		if (method == Method.EaseIn)
+		{
+			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
+			if (steeperCurves)
+			{
+				val *= val;
+			}
+		}
+		else if (method == Method.EaseOut)
+		{
+			val = Mathf.Sin(0.5f * Mathf.PI * val);
+			if (steeperCurves)
+			{
+				val = 1f - val;
+				val = 1f - val * val;
+			}
+		}
+		else if (method == Method.EaseInOut)
+		{
+			const float pi2 = Mathf.PI * 2f;
+			val = val - Mathf.Sin(val * pi2) / pi2;
+			if (steeperCurves)
+			{
+				val = val * 2f - 1f;
+				float sign = Mathf.Sign(val);
+				val = 1f - Mathf.Abs(val);
+				val = 1f - val * val;
+				val = sign * val * 0.5f + 0.5f;
+			}
+		}
+		else if (method == Method.BounceIn)
+		{
+			val = BounceLogic(val);
+		}
+		else if (method == Method.BounceOut)
+		{
+			val = 1f - BounceLogic(1f - val);
+		}
+
+		OnUpdate(val, isFinished);
+	}
+
+	float BounceLogic(float val)
+	{
+		if (val < 0.363636f)
+		{
+			val = 7.5685f * val * val;
+		}
+		else if (val < 0.727272f)
+		{
+			val = 7.5625f * (val -= 0.545454f) * val + 0.75f;
+		}
+		else if (val < 0.909090f)
+		{
+			val = 7.5625f * (val -= 0.818181f) * val + 0.9375f;
+		}
+		else
+		{
+			val = 7.5625f * (val -= 0.9545454f) * val + 0.984375f;
+		}
+		return val;
+	}
+
+	public void Play()
+	{
+		Play(true);
+	}
+
+	/// <summary>
+	/// Play forward or in reverse from where the tween is.
+	/// </summary>
+	public void Play(bool forward)
+	{
+		mAmountPerDelta = Mathf.Abs(amountPerDelta);
+		if (!forward)
+		{
+			mAmountPerDelta = -mAmountPerDelta;
+		}
+		enabled = true;
+		Update();
+	}
+
+	public void PlayForward()
+	{
+		Play(true);
+	}
+
+	public void PlayReverse()
+	{
+		Play(false);
+	}
+
+	/// <summary>
+	/// Back to the start of the current direction, applied at once; the delay counts again.
+	/// </summary>
+	public void ResetToBeginning()
+	{
+		mStarted = false;
+		mFactor = (amountPerDelta < 0f) ? 1f : 0f;
+		Sample(mFactor, false);
+	}
+
+	abstract protected void OnUpdate(float factor, bool isFinished);
+}

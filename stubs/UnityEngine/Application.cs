@@ -1,0 +1,198 @@
+// Stand-in for UnityEngine.Application, RuntimePlatform, SystemInfo and SleepTimeout (the Unity engine is not available here).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		OSXWebPlayer = 3,
+		OSXDashboardPlayer = 4,
+		WindowsWebPlayer = 5,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13
+	}
+
+	public sealed class Application
+	{
+		// Levels are the scenes the host registered (Engine.RegisterScene); they load at the end of the frame.
+		public static void LoadLevel(string name)
+		{
+			Engine.QueueLoad(name, false, null);
+		}
+
+		public static void LoadLevel(int index)
+		{
+			Engine.QueueLoad(Engine.SceneName(index), false, null);
+		}
+
+		public static void LoadLevelAdditive(string name)
+		{
+			Engine.QueueLoad(name, true, null);
+		}
+
+		public static AsyncOperation LoadLevelAsync(string name)
+		{
+			AsyncOperation op = new AsyncOperation();
+			Engine.QueueLoad(name, false, op);
+			return op;
+		}
+
+		public static AsyncOperation LoadLevelAsync(int index)
+		{
+			return LoadLevelAsync(Engine.SceneName(index));
+		}
+
+		public static AsyncOperation LoadLevelAdditiveAsync(string name)
+		{
+			AsyncOperation op = new AsyncOperation();
+			Engine.QueueLoad(name, true, op);
+			return op;
+		}
+
+		public static AsyncOperation LoadLevelAdditiveAsync(int index)
+		{
+			return LoadLevelAdditiveAsync(Engine.SceneName(index));
+		}
+
+		public static string loadedLevelName
+		{
+			get { return Engine.s_LoadedLevelName; }
+		}
+
+		public static int loadedLevel
+		{
+			get { return Engine.s_LoadedLevel; }
+		}
+
+		public static int levelCount
+		{
+			get { return Engine.SceneCount; }
+		}
+
+		public static bool isLoadingLevel
+		{
+			get { return Engine.IsLoadPending; }
+		}
+
+		public static bool isPlaying
+		{
+			get { return true; }
+		}
+
+		public static bool isEditor
+		{
+			get { return false; }
+		}
+
+		// The game's own platform; the host feeds touches as well as the mouse.
+		public static RuntimePlatform platform
+		{
+			get { return Engine.Platform; }
+		}
+
+		// The folder that stands for the project's Assets folder.
+		public static string dataPath
+		{
+			get { return Path.Combine(Engine.AssetsRoot, "002_Assets").Replace('\\', '/'); }
+		}
+
+		// GAME_DATA_PATH, else ".gamedata" under the current directory.
+		public static string persistentDataPath
+		{
+			get
+			{
+				string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+				if (string.IsNullOrEmpty(path))
+				{
+					path = Path.Combine(Directory.GetCurrentDirectory(), ".gamedata");
+				}
+				Directory.CreateDirectory(path);
+				return path;
+			}
+		}
+
+		public static string temporaryCachePath
+		{
+			get
+			{
+				string path = Path.Combine(persistentDataPath, "cache");
+				Directory.CreateDirectory(path);
+				return path;
+			}
+		}
+
+		public static void Quit()
+		{
+			Debug.Log("Application.Quit");
+			Engine.QuitRequested = true;
+		}
+
+		public static int targetFrameRate = -1;
+
+		public static bool runInBackground;
+
+		public static void OpenURL(string url)
+		{
+			Debug.Log("Application.OpenURL: " + url);
+		}
+	}
+
+	public sealed class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	// What this machine tells; the graphics memory it can't tell is a plain phone's figure.
+	public sealed class SystemInfo
+	{
+		public static int systemMemorySize
+		{
+			get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
+		}
+
+		public static int graphicsMemorySize
+		{
+			get { return 512; }
+		}
+
+		public static int processorCount
+		{
+			get { return Environment.ProcessorCount; }
+		}
+
+		public static string deviceModel
+		{
+			get { return "PC"; }
+		}
+
+		public static string deviceName
+		{
+			get { return Environment.MachineName; }
+		}
+
+		public static string operatingSystem
+		{
+			get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; }
+		}
+
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
+				uint hash = 2166136261;
+				foreach (char ch in Environment.MachineName)
+				{
+					hash = (hash ^ ch) * 16777619;
+				}
+				return hash.ToString("x8");
+			}
+		}
+	}
+}
