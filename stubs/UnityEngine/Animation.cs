@@ -670,13 +670,15 @@ namespace UnityEngine
             }
         }
 
-        private static bool Crossed(float t, float from, float to)
+        // Whether a step from..to passes time t. An event at the far end of the clip (the end going
+        // forward, the start going back) fires as that end is reached, not again as the next cycle begins.
+        private static bool Crossed(float t, float from, float to, bool atEnd)
         {
             if (to > from)
             {
-                return t >= from && t < to;
+                return atEnd ? t > from && t <= to : t >= from && t < to;
             }
-            return t <= from && t > to;
+            return atEnd ? t < from && t >= to : t <= from && t > to;
         }
 
         // The events whose time lies between from and to (the unwrapped times of this step).
@@ -691,11 +693,12 @@ namespace UnityEngine
             bool repeats = (mode == WrapMode.Loop || mode == WrapMode.PingPong) && len > 0f;
             if (repeats)
             {
-                int first = (int)Math.Floor(Math.Min(from, to) / len);
+                // one cycle before: an event at the clip's end lies at the start of the next cycle
+                int first = (int)Math.Floor(Math.Min(from, to) / len) - 1;
                 int last = (int)Math.Floor(Math.Max(from, to) / len);
                 if (last - first > 100)
                 {
-                    last = first + 100;
+                    first = last - 100;
                 }
                 for (int k = first; k <= last; k++)
                 {
@@ -703,7 +706,8 @@ namespace UnityEngine
                     for (int e = 0; e < events.Count; e++)
                     {
                         float local = reversed ? len - events[e].time : events[e].time;
-                        if (Crossed(k * len + local, from, to))
+                        bool atEnd = to > from ? local >= len : local <= 0f;
+                        if (Crossed(k * len + local, from, to, atEnd))
                         {
                             Add(ref fired, events[e]);
                         }
@@ -711,14 +715,14 @@ namespace UnityEngine
                 }
                 return;
             }
-            // Played once: the end (or the start, going back) is reached and included.
+            // Played once: the step stops at the end (or the start, going back), which is included.
             float end = to > from ? len : 0f;
             bool reachesEnd = to > from ? to >= len && from < len : to <= 0f && from > 0f;
             float clampedTo = reachesEnd ? end : to;
             for (int e = 0; e < events.Count; e++)
             {
                 float t = events[e].time;
-                if (Crossed(t, from, clampedTo) || (reachesEnd && t == end))
+                if (Crossed(t, from, clampedTo, to > from ? t >= len : t <= 0f))
                 {
                     Add(ref fired, events[e]);
                 }

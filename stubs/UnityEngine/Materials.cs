@@ -72,6 +72,14 @@ namespace UnityEngine
             return shader;
         }
 
+        // Forgets the global values (for the engine's reset).
+        internal static void Reset()
+        {
+            sGlobalFloats.Clear();
+            sGlobalColors.Clear();
+            sGlobalVectors.Clear();
+        }
+
         public static void SetGlobalFloat(string propertyName, float value)
         {
             sGlobalFloats[propertyName] = value;

@@ -49,6 +49,18 @@ public class LocalAsset : AssetBase
         return IsLoad;
     }
 
+    //one asset a file: the name asks for the asset itself
+    public override object LoadAsset(string name)
+    {
+        Load();
+        return AssetObject;
+    }
+
+    public override object LoadAsset()
+    {
+        return LoadAsset(Name);
+    }
+
     public override void UnLoad(bool isForce)
     {
         AssetObject = null;
