@@ -8,6 +8,7 @@ using UnityEngine;
 
 public class Game
 {
+    private const string AssetServerUri = "http://127.0.0.1:8642/";
     private bool quit;
 
     public bool Quit
@@ -21,6 +22,9 @@ public class Game
         {
             Engine.RegisterScene(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
         }
+        // the asset server: the setting GAME_ASSET_URI, else where the stand-in (stubs/AssetServer) listens by default
+        string assetUri = Environment.GetEnvironmentVariable("GAME_ASSET_URI") ?? AssetServerUri;
+        DownLoadManager.DownLoadUri = assetUri.EndsWith("/") ? assetUri : assetUri + "/";
         Engine.Start("Start");
         Engine.Run(1f);
     }
@@ -45,11 +49,8 @@ public class Game
                 }
                 if (words[0] != "press")
                 {
+                    // the release on the object is NGUI's click too
                     UICamera.SimulatePress(go, false);
-                }
-                if (words[0] == "click")
-                {
-                    UICamera.SimulateClick(go);
                 }
                 break;
             case "touch":
@@ -77,13 +78,22 @@ public class Game
             case "wait":
                 Engine.Run(Number(arg));
                 return "";
+            case "leave":
+                // the player leaves the app (home key): no frames until the return
+                Engine.SendApplicationFocus(false);
+                Engine.SendApplicationPause(true);
+                return "";
+            case "return":
+                Engine.SendApplicationPause(false);
+                Engine.SendApplicationFocus(true);
+                break;
             case "screen":
                 return Screen();
             case "quit":
                 quit = true;
                 return "";
             default:
-                return "commands: click NAME, press NAME, release NAME, touch X Y, drag DX DY, key NAME, wait SECONDS, screen, quit\n";
+                return "commands: click NAME, press NAME, release NAME, touch X Y, drag DX DY, key NAME, wait SECONDS, leave, return, screen, quit\n";
         }
         Engine.Run(1f);
         return "";
@@ -116,6 +126,12 @@ public class Game
             sb.Append(", state ").Append(Dorvotra.UI.UIManager.Instance.currStateName);
         }
         sb.Append('\n');
+        if (Adunion4Unity.Instance.VideoIconShown)
+        {
+            // the ad SDK draws its own video button over the game
+            Vector2 icon = Adunion4Unity.VideoIconArea.center;
+            sb.Append("sdk video icon: touch ").Append((int)icon.x).Append(' ').Append((int)icon.y).Append('\n');
+        }
         foreach (GameObject go in Engine.AllGameObjects())
         {
             if (!go.activeInHierarchy)
@@ -127,18 +143,32 @@ public class Game
                 sb.Append("dialog ").Append(go.name).Append('\n');
             }
             UILabel label = go.GetComponent<UILabel>();
-            if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+            if (label != null && label.isVisible && !string.IsNullOrEmpty(label.text))
             {
                 sb.Append("label ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
             }
             UISprite sprite = go.GetComponent<UISprite>();
-            if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+            if (sprite != null && sprite.isVisible && !string.IsNullOrEmpty(sprite.spriteName))
             {
                 sb.Append("sprite ").Append(go.name).Append(": ").Append(sprite.spriteName).Append('\n');
             }
             if (go.GetComponent<Collider>() != null && (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<UIButton>() != null || go.GetComponent<UIEvent>() != null))
             {
                 sb.Append("button ").Append(go.name).Append('\n');
+            }
+        }
+        if (SingletonUnity<PlayerCamera>.Exists)
+        {
+            // the hunt's world as the player sees it: the animals in view, where they are on the screen
+            Camera view = SingletonUnity<PlayerCamera>.Instance.camera;
+            foreach (Animal animal in ListedUnity<Animal>.ALL)
+            {
+                Vector3 p = view.WorldToScreenPoint(animal.CenterPosition);
+                if (animal.gameObject.activeInHierarchy && p.z > 0f && p.x >= 0f && p.x <= UnityEngine.Screen.width && p.y >= 0f && p.y <= UnityEngine.Screen.height)
+                {
+                    sb.Append("animal ").Append(animal.CurrentAnimalData.displayName).Append(animal.IsALive ? "" : " (dead)")
+                        .Append(" at ").Append((int)p.x).Append(' ').Append((int)p.y).Append('\n');
+                }
             }
         }
         return sb.ToString();

@@ -74,22 +74,36 @@ public class Adunion4Unity
 		Log("ShowVideoAd(" + id + ")");
 	}
 
+	/// <summary>
+	/// Where the SDK draws its video icon (screen pixels from the bottom left), while shown.
+	/// </summary>
+	public static Rect VideoIconArea = new Rect(700f, 380f, 100f, 100f);
+
+	public bool VideoIconShown
+	{
+		get { return mVideoIconShown; }
+	}
+
+	bool mVideoIconShown;
+
 	public void ShowVideoIcon()
 	{
 		Log("ShowVideoIcon()");
+		mVideoIconShown = true;
 	}
 
 	public void HiddenVideoIcon()
 	{
 		Log("HiddenVideoIcon()");
+		mVideoIconShown = false;
 	}
 
 	/// <summary>
-	/// Whether the player touched the SDK's video icon; no icon is shown here.
+	/// Whether the player touched the SDK's video icon in this frame.
 	/// </summary>
 	public bool CheckInVideoIconArea()
 	{
-		return false;
+		return mVideoIconShown && Input.GetMouseButtonDown(0) && VideoIconArea.Contains(Input.mousePosition);
 	}
 
 	/// <summary>

@@ -27,7 +27,7 @@ namespace UnityEngine
     }
 
     // Nothing is heard: a source only keeps what is set and whether its clip is still running.
-    // Each Play/PlayOneShot is logged to standard error as "[audio] play <clip name>".
+    // Each Play/PlayOneShot is logged to standard error as "[audio] play <clip name>", a Stop of a playing clip as "[audio] stop <clip name>".
     public class AudioSource : Behaviour
     {
         private bool mPlaying;
@@ -91,6 +91,10 @@ namespace UnityEngine
         public void Stop()
         {
             mTouched = true;
+            if (isPlaying && clip != null)
+            {
+                Console.Error.WriteLine("[audio] stop " + clip.name);
+            }
             mPlaying = false;
             mPaused = false;
             mTime = 0f;

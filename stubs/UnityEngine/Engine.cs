@@ -470,12 +470,19 @@ namespace UnityEngine
 			}
 		}
 
-		// 0 Update, 1 LateUpdate, 2 FixedUpdate.
+		// 0 Update, 1 LateUpdate, 2 FixedUpdate. As in Unity, a behaviour enabled during the pass waits for the next pass.
 		static void RunMessage(int which)
 		{
-			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+			MonoBehaviour[] list = s_Behaviours.ToArray();
+			bool[] running = new bool[list.Length];
+			for (int i = 0; i < list.Length; i++)
 			{
-				if (!mb.m_Started || !mb.m_Running || mb.m_Destroyed)
+				running[i] = list[i].m_Running;
+			}
+			for (int i = 0; i < list.Length; i++)
+			{
+				MonoBehaviour mb = list[i];
+				if (!running[i] || !mb.m_Started || !mb.m_Running || mb.m_Destroyed)
 				{
 					continue;
 				}
@@ -705,7 +712,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys the roots not kept by DontDestroyOnLoad (unless additive), then builds the scene.
+		// Destroys the roots not kept by DontDestroyOnLoad or HideFlags.DontSave (unless additive), then builds the scene.
 		static void LoadNow(string name, bool additive)
 		{
 			string text;
@@ -718,7 +725,7 @@ namespace UnityEngine
 			{
 				foreach (GameObject go in s_Objects.ToArray())
 				{
-					if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroyOnLoad)
+					if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroyOnLoad && (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave)
 					{
 						DestroyNow(go);
 					}

@@ -14,7 +14,7 @@ public class UIStoreObject : UIObject
     public event UpdateShowState updateShowState;
     private ItemPool myItemPool;
     public GameObject uiGridObject;
-    private List<GameObject> ItemList;
+    private List<GameObject> ItemList = new List<GameObject>();
     public UILabel[] ItemValueLabel;
     public UISprite[] ItemIconSprite;
     public UILabel[] ItemNameLabel;

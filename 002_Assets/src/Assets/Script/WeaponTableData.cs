@@ -171,6 +171,11 @@ public class WeaponTableData
             }
             tables.Add(data.tableName, new WeaponTableData(data));
             names[WeaponData.GetType(data.weaponType)].Add(data.tableName);
+            // 特价：discountType 0、1、2 即 DisCount1、DisCount2、DisCount3 周的特价列表（UISpecialStore）
+            if (data.discountType > -1)
+            {
+                names[WeaponData.WeaponType.DisCount1 + data.discountType].Add(data.tableName);
+            }
         }
 
         for (int i = 0; i < list.Count; i++)

@@ -1,10 +1,9 @@
 using System;
 using System.IO;
-using System.Threading;
 using SharpCompress.Compressors.LZMA;
 
 /// <summary>
-/// Unpacks a downloaded "_zip" file on a thread and calls back with success.
+/// Unpacks a downloaded "_zip" file and calls back with success.
 /// The file is LZMA as the 7-Zip SDK's LzmaAlone writes it: 5 property bytes, the unpacked size (8 bytes, little-endian, -1 if unknown), then the stream.
 /// </summary>
 public class FileDecompress
@@ -14,7 +13,6 @@ public class FileDecompress
     private string srcPath;
     private string dstPath;
     private Action<bool> onFinish;
-    private Thread thread;
     private volatile bool isCancel;
 
     public FileDecompress(string src, string dst, Action<bool> finish)
@@ -24,12 +22,12 @@ public class FileDecompress
         onFinish = finish;
     }
 
+    //unpacks at once on the caller's thread: here the frames run faster than real time, and a thread
+    //would finish after another number of frames on every run (the stand-in's bundles are small)
     public void Decompress()
     {
         isCancel = false;
-        thread = new Thread(Run);
-        thread.IsBackground = true;
-        thread.Start();
+        Run();
     }
 
     public void Cancel()

@@ -5,10 +5,15 @@ using System.Threading;
 
 /// <summary>
 /// Downloads one file over HTTP on a thread; DownLoadManager polls IsDownLoading, Progress and Error.
+/// The thread moves in step with the game's frames: each frame's poll lets it take one step and waits for it
+/// (the request, then 1/FramesPerFile of the file: a file takes about two seconds of game time whatever its size),
+/// so a download takes the same frames on every run and a player can watch it and cancel it.
 /// </summary>
 public class FileDownLoad
 {
-    private const int BufferSize = 16 * 1024;
+    private const int FramesPerFile = 60;
+    private const int UnknownSizeStep = 1024;
+    private const int StepTimeout = 10000;
 
     private static readonly HttpClient client = new HttpClient();
 
@@ -19,13 +24,29 @@ public class FileDownLoad
     private volatile string error;
     private long size;
     private long loadedSize;
+    private SemaphoreSlim stepGo;
+    private SemaphoreSlim stepDone;
+    private int stepFrame = -1;
 
     public bool IsDownLoading
     {
         get
         {
+            Step();
             return isDownLoading;
         }
+    }
+
+    //the frame's step: once a frame, let the thread go on and wait till it has done its part
+    void Step()
+    {
+        if (!isDownLoading || stepFrame == UnityEngine.Time.frameCount)
+        {
+            return;
+        }
+        stepFrame = UnityEngine.Time.frameCount;
+        stepGo.Release();
+        stepDone.Wait(StepTimeout);
     }
 
     public string Error
@@ -60,6 +81,9 @@ public class FileDownLoad
         size = 0;
         loadedSize = 0;
         cancelSource = new CancellationTokenSource();
+        stepGo = new SemaphoreSlim(0);
+        stepDone = new SemaphoreSlim(0);
+        stepFrame = -1;
         isDownLoading = true;
 
         CancellationToken token = cancelSource.Token;
@@ -72,6 +96,7 @@ public class FileDownLoad
     {
         try
         {
+            stepGo.Wait(token);
             string folder = Path.GetDirectoryName(path);
             if (!string.IsNullOrEmpty(folder))
             {
@@ -91,13 +116,14 @@ public class FileDownLoad
                 using (Stream input = response.Content.ReadAsStream(token))
                 using (FileStream output = new FileStream(path, FileMode.Create, FileAccess.Write))
                 {
-                    byte[] buffer = new byte[BufferSize];
+                    byte[] buffer = new byte[length > 0 ? (int)Math.Max(1, (length + FramesPerFile - 1) / FramesPerFile) : UnknownSizeStep];
                     int read;
-                    while ((read = input.Read(buffer, 0, buffer.Length)) > 0)
+                    while ((read = ReadStep(input, buffer)) > 0)
                     {
-                        token.ThrowIfCancellationRequested();
                         output.Write(buffer, 0, read);
                         Interlocked.Add(ref loadedSize, read);
+                        stepDone.Release();
+                        stepGo.Wait(token);
                     }
                 }
                 if (length >= 0 && Interlocked.Read(ref loadedSize) != length)
@@ -115,7 +141,20 @@ public class FileDownLoad
         {
             isDone = true;
             isDownLoading = false;
+            stepDone.Release();
         }
+    }
+
+    //one frame's part: fills the buffer unless the file ends first
+    static int ReadStep(Stream input, byte[] buffer)
+    {
+        int count = 0;
+        int read;
+        while (count < buffer.Length && (read = input.Read(buffer, count, buffer.Length - count)) > 0)
+        {
+            count += read;
+        }
+        return count;
     }
 
     static void DeleteFile(string path)
@@ -137,6 +176,11 @@ public class FileDownLoad
         if (cancelSource != null && isDownLoading)
         {
             cancelSource.Cancel();
+            //the thread waits for its step: it ends (and removes its part) at once
+            if (thread != null)
+            {
+                thread.Join(StepTimeout);
+            }
         }
     }
 

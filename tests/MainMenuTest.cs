@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Issue 5: the main menu, the tutorial's first steps, daily bonus, lottery, achievements, settings, quit.
+public class MainMenuTest
+{
+    private static readonly string Today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+
+    // A start on saves a former session left (PlayerPrefs lines "kind<TAB>key<TAB>value").
+    private static GameRun StartOn(params string[] saves)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(path);
+        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), saves);
+        return new GameRun(path);
+    }
+
+    // The tutorial followed (its flags saved), today's bonus taken and, with more, today's free spin.
+    private static GameRun Returning(bool spun, params string[] more)
+    {
+        string[] saves = { "i\tbase_guide_\t1", "i\tsecond_guide_\t1", "i\tBonusCount\t0", "s\tBonusTime\t" + Today,
+            "i\tlottery_free_times_\t" + (spun ? 0 : 1), "s\tFreeTime\t" + Today };
+        string[] all = new string[saves.Length + more.Length];
+        saves.CopyTo(all, 0);
+        more.CopyTo(all, saves.Length);
+        return StartOn(all);
+    }
+
+    private static string Saved(GameRun game, string key)
+    {
+        Match m = Regex.Match(File.ReadAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt")), "\t" + key + "\t(.*)");
+        return m.Success ? m.Groups[1].Value.Trim() : null;
+    }
+
+    private static string Label(string screen, string name)
+    {
+        return Regex.Match(screen, "(label|sprite) " + name + ": (.*)").Groups[2].Value.Trim();
+    }
+
+    [Fact]
+    public void MenuButtonsEscapeAndTheQuitDialog()
+    {
+        GameRun game = Returning(true);
+        string screen = game.Do("wait 3", "click main_menu_achievement_button_bk", "screen");
+        Assert.Contains("state UIAchievement", screen);
+        Assert.Contains("label menu_info_state: ACHIEVEMENT", screen);
+        screen = game.Do("click ui_top_menu_back_button_bk", "click main_menu_play_button_bk", "key Escape", "screen");
+        Assert.Contains("state UIMainMenu", screen);
+        Assert.Contains("label UIEnerguLabel: 15/15", screen);
+        Assert.Contains("dialog UICloseDialog", game.Do("key Escape", "screen"));
+        // a second back press takes the question away, and the menu asks again on the next one
+        Assert.DoesNotContain("dialog", game.Do("key Escape", "screen"));
+        Assert.DoesNotContain("dialog", game.Do("key Escape", "click close_no_button", "screen"));
+        Assert.Contains("state UIMainMenu", game.Do("key Escape", "click close_more_game_button", "screen"));
+        game.Do("key Escape", "click close_yes_button");
+        Assert.True((bool)game.Type("UnityEngine.Engine").GetField("QuitRequested").GetValue(null));
+    }
+
+    [Fact]
+    public void TheTutorialLeadsToTheFirstHuntThenBackToTheMissions()
+    {
+        GameRun game = new GameRun();
+        string screen = game.Do("wait 3", "key Escape", "screen");
+        Assert.Contains("label guideContent: Welcome to tutorial!", screen);
+        Assert.DoesNotContain("dialog UICloseDialog", screen);
+        Assert.Contains("scene Hunt_01", game.Do("click main_menu_play_button_bk", "wait 2", "screen"));
+        Assert.Null(Saved(game, "base_guide_"));
+
+        // the first hunt won: the next start goes on with the second part
+        game = StartOn("i\tbase_guide_\t1");
+        screen = game.Do("wait 3", "screen");
+        Assert.Contains("label guideContent: Welcome back to Tutorial", screen);
+        Assert.DoesNotContain("state UIDailyBouns", screen);
+        screen = game.Do("click main_menu_play_button_bk", "screen");
+        Assert.Contains("state UIMainMission", screen);
+        Assert.Contains("label guideContent: It is time to test what you have learnt.", screen);
+    }
+
+    [Fact]
+    public void TheDailyBonusGivesTheDayCashOnceADay()
+    {
+        GameRun game = StartOn("i\tbase_guide_\t1", "i\tsecond_guide_\t1");
+        string screen = game.Do("wait 3", "screen");
+        Assert.Contains("state UIDailyBouns", screen);
+        Assert.Contains("sprite day_bg_1: BG_todaybonus", screen);
+        screen = game.Do("click claim_button_bk", "screen");
+        Assert.Contains("dialog BounsDialog", screen);
+        Assert.Contains("sprite reward_icon: UI_LotteryIcon_Cash", screen);
+        Assert.Contains("label reward_count: 300", screen);
+        screen = game.Do("click BounsDialog", "click daily_close", "screen");
+        Assert.Contains("state UIMainMenu", screen);
+        Assert.Contains("label UICoinsOneLabel: 300", screen);
+        Assert.Equal("300", Saved(game, "conis_one_"));
+        Assert.Equal("0", Saved(game, "BonusCount"));
+
+        // taken already: the bonus shows the day as had, with nothing to claim
+        screen = game.Do("click main_menu_daily_bouns_button_bk", "screen");
+        Assert.Contains("sprite day_bg_1: BG_alreadyhave", screen);
+        Assert.Contains("no claim_button_bk", game.Do("click claim_button_bk"));
+        Assert.Equal("300", Saved(game, "conis_one_"));
+    }
+
+    [Fact]
+    public void TheLotterySpinsFreeThenForTenGoldAndSendsThePoorToTheGoldShop()
+    {
+        GameRun game = Returning(false, "i\tconis_two_\t10");
+        string screen = game.Do("wait 3", "screen");
+        Assert.Contains("state UILottery", screen);
+        Assert.Contains("label free_turn: FREE", screen);
+        screen = game.Do("click lottery_button_bk", "wait 8", "screen");
+        Assert.Contains("label reward_title: Lucky guy!", screen);
+        // the prize shown is the prize kept
+        string[][] keys = { new[] { "Cash", "conis_one_", "0" }, new[] { "Coins", "conis_two_", "10" }, new[] { "Anesthetic", "current_drink_", "3" },
+            new[] { "Coolant", "current_battery_", "2" }, new[] { "Relive", "current_summoner_", "0" }, new[] { "aim_shoot", "use_auto_shot_", "2" } };
+        string[] kept = Array.Find(keys, k => Label(screen, "reward_icon") == "UI_LotteryIcon_" + k[0]);
+        Assert.Equal(int.Parse(kept[2]) + int.Parse(Label(screen, "reward_count")), int.Parse(Saved(game, kept[1])));
+        Assert.Equal("0", Saved(game, "lottery_free_times_"));
+
+        screen = game.Do("click BounsDialog", "screen");
+        Assert.Contains("label buy_coins_label: 10", screen);
+        int gold = int.Parse(Label(screen, "UICoinsTwoLabel"));
+        screen = game.Do("click lottery_button_bk", "screen");
+        Assert.Equal(gold - 10, int.Parse(Label(screen, "UICoinsTwoLabel")));
+        // no prize reaches 10 gold again: the next spin sends the player to the gold shop
+        Assert.Contains("state UIGoldMenu", game.Do("wait 8", "click BounsDialog", "click lottery_button_bk", "screen"));
+    }
+
+    [Fact]
+    public void AReachedAchievementGradeIsClaimedOnce()
+    {
+        GameRun game = Returning(true, "i\tach_collector\t1");
+        string screen = game.Do("wait 3", "screen");
+        Assert.Contains("sprite achievement_tips: tips", screen);
+        screen = game.Do("click main_menu_achievement_button_bk", "screen");
+        Assert.Contains("label title: Deer Hunter", screen);
+        Assert.Contains("label title: Collector\nlabel description: Own 1 weapons.\nlabel progress: 1/1\nlabel reward: 300\nbutton achievement_get_button", screen);
+        screen = game.Do("click achievement_get_button", "screen");
+        Assert.Contains("label UICoinsOneLabel: 300", screen);
+        Assert.Contains("label description: Own 3 weapons.\nlabel progress: 1/3\nlabel reward: 800", screen);
+        Assert.Equal("0", Saved(game, "ach_collector_aim"));
+        Assert.Contains("no achievement_get_button", game.Do("click achievement_get_button"));
+        Assert.Equal("300", Saved(game, "conis_one_"));
+    }
+
+    [Fact]
+    public void SettingsAreSavedForTheNextStart()
+    {
+        GameRun game = Returning(true);
+        string screen = game.Do("wait 3", "click ui_top_menu_option_button_bk", "screen");
+        Assert.Contains("state UISetting", screen);
+        Assert.Contains("label music_label: ON", screen);
+        screen = game.Do("click music_button", "click sound_button", "click pass_button", "screen");
+        Assert.Contains("label music_label: OFF", screen);
+        Assert.Contains("label sound_label: OFF", screen);
+        Assert.Contains("label pass_label: OFF", screen);
+        Assert.Contains("label upgrade_label: ON", screen);
+        Assert.Contains("state UIMainMenu", game.Do("click settting_close", "screen"));
+        Assert.Equal("0", Saved(game, "current_music_"));
+
+        game = new GameRun(game.DataPath);
+        screen = game.Do("wait 3", "click ui_top_menu_option_button_bk", "click upgrade_button", "click music_button", "screen");
+        Assert.Contains("label music_label: ON", screen);
+        Assert.Contains("label sound_label: OFF", screen);
+        Assert.Contains("label upgrade_label: OFF", screen);
+        Assert.Contains("state UIMainMenu", game.Do("key Escape", "screen"));
+    }
+}
