@@ -4,7 +4,7 @@ using Dorvotra.UI;
 
 public class GameOverState : UICoroutineState
 {
-    private string rootObjectName;
+    private string rootObjectName = "GameOver";
 
     #region implemented abstract members of UIState
 
