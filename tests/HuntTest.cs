@@ -61,7 +61,7 @@ public class HuntTest
     {
         string goal = Regex.Match(game.Screen(), "label goal_label: .*").Value;
         game.Do("touch 400 240");
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < 20; i++)
         {
             if (!Aim(game, "Whitetail Deer", 1, 1f))
             {
