@@ -58,24 +58,81 @@ public class MainMenuTest
         Assert.True((bool)game.Type("UnityEngine.Engine").GetField("QuitRequested").GetValue(null));
     }
 
+    // Aims at the deer nearest the reticle (the screen's middle) and shoots until one falls; a lost hunt
+    // (the deer got away: their moves differ from run to run) is tried again, as the guide asks.
+    private static string HuntTheDeer(GameRun game)
+    {
+        string screen = game.Screen();
+        for (int i = 0; i < 100 && !screen.Contains("state GameLastShowObject"); i++)
+        {
+            int dx = 9999, dy = 9999;
+            foreach (Match m in Regex.Matches(screen, "animal Whitetail Deer at (\\d+) (\\d+)"))
+            {
+                int x = int.Parse(m.Groups[1].Value) - 400, y = int.Parse(m.Groups[2].Value) - 240;
+                if (x * x + y * y < dx * dx + dy * dy)
+                {
+                    dx = x;
+                    dy = y;
+                }
+            }
+            if (screen.Contains("button game_over_retry_button_bk"))
+            {
+                screen = game.Do("click game_over_retry_button_bk", "wait 3", "touch 400 240", "drag 200 0", "screen");
+            }
+            else if (dx == 9999)
+            {
+                screen = game.Do("wait 2", "screen");
+            }
+            else if (Math.Abs(dx) <= 3 && Math.Abs(dy) <= 3)
+            {
+                screen = game.Do("press shoot_button", "release shoot_button", "screen");
+            }
+            else
+            {
+                screen = game.Do("drag " + dx + " " + dy, "screen");
+            }
+        }
+        return screen;
+    }
+
     [Fact]
-    public void TheTutorialLeadsToTheFirstHuntThenBackToTheMissions()
+    public void TheTutorialGuidesTheFirstHuntThenGoesOnAtTheNextStart()
     {
         GameRun game = new GameRun();
         string screen = game.Do("wait 3", "key Escape", "screen");
         Assert.Contains("label guideContent: Welcome to tutorial!", screen);
         Assert.DoesNotContain("dialog UICloseDialog", screen);
-        Assert.Contains("scene Hunt_01", game.Do("click main_menu_play_button_bk", "wait 2", "screen"));
+        screen = game.Do("click main_menu_play_button_bk", "wait 2", "screen");
+        Assert.Contains("scene Hunt_01", screen);
+        Assert.Contains("label guideContent: Recently, we heard", screen);
+        // look around first; then the shoot button comes
+        screen = game.Do("touch 400 240", "screen");
+        Assert.Contains("label guideContent: Move your finger on the screen.", screen);
+        Assert.DoesNotContain("button shoot_button", screen);
+        Assert.Contains("label guideContent: Aim and shot when you are ready!", game.Do("drag 200 0", "screen"));
+        Assert.Contains("state GameLastShowObject", HuntTheDeer(game));
+        screen = game.Do("wait 15", "click LevelUpDialog", "screen");
+        Assert.Contains("label guideContent: Hmm, seems like you have a hunter's potential.", screen);
+        // the flag is saved when the player goes on
         Assert.Null(Saved(game, "base_guide_"));
+        screen = game.Do("click game_over_next_button_bk", "wait 3", "screen");
+        Assert.Equal("1", Saved(game, "base_guide_"));
+        Assert.Contains("state UIMainMission", screen);
+        Assert.Contains("label guideContent: It is time to test what you have learnt.", screen);
 
-        // the first hunt won: the next start goes on with the second part
-        game = StartOn("i\tbase_guide_\t1");
+        // the next start goes on with the second part: an upgrade, back, the next hunt
+        game = new GameRun(game.DataPath);
         screen = game.Do("wait 3", "screen");
         Assert.Contains("label guideContent: Welcome back to Tutorial", screen);
         Assert.DoesNotContain("state UIDailyBouns", screen);
-        screen = game.Do("click main_menu_play_button_bk", "screen");
-        Assert.Contains("state UIMainMission", screen);
-        Assert.Contains("label guideContent: It is time to test what you have learnt.", screen);
+        screen = game.Do("click main_menu_play_button_bk", "click main_mission_next_button_bk", "screen");
+        Assert.Contains("label guideContent: If you upgrade your gear", screen);
+        screen = game.Do("click choose_weapon_require_button_bk", "click weapon_upgrade_one_button_bk", "screen");
+        Assert.Contains("label level_current: Lv 1", screen);
+        Assert.Contains("label guideContent: Best of luck on your safari!", game.Do("click ui_top_menu_back_button_bk", "screen"));
+        Assert.Null(Saved(game, "second_guide_"));
+        Assert.Contains("scene Hunt_01", game.Do("click choose_weapon_play_button_bk", "click equip_request_continue_button_bk", "wait 3", "screen"));
+        Assert.Equal("1", Saved(game, "second_guide_"));
     }
 
     [Fact]

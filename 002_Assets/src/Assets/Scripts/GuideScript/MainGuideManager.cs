@@ -280,7 +280,7 @@ public class MainGuideManager : GuideManager
         {
             if (MainGuideManager.Instance.isRuning())
             {
-                MainGuideManager.Instance.currentGuide.EndGuide();
+                MainGuideManager.Instance.EndGuide<ShotNextTarget>();
             }
 
 
