@@ -6,7 +6,6 @@ using Xunit;
 // started by each test and pointed at by the start's setting GAME_ASSET_URI.
 public class DownloadTest : IDisposable
 {
-    private static readonly string Today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
     private readonly string served = Path.Combine(Path.GetTempPath(), "hunt-assets-" + Guid.NewGuid().ToString("N"));
     private readonly AssetServer server;
 
@@ -45,17 +44,6 @@ public class DownloadTest : IDisposable
         return Directory.Exists(Saved(game, folder)) ? Directory.GetFiles(Saved(game, folder)).Length : 0;
     }
 
-    // A start on saves: the tutorial followed, today's bonus and free spin taken, and more lines "kind<TAB>key<TAB>value".
-    private static GameRun Returning(params string[] more)
-    {
-        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(path);
-        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), new[] { "i\tbase_guide_\t1", "i\tsecond_guide_\t1",
-            "i\tBonusCount\t0", "s\tBonusTime\t" + Today, "i\tlottery_free_times_\t0", "s\tFreeTime\t" + Today });
-        File.AppendAllLines(Path.Combine(path, "PlayerPrefs.txt"), more);
-        return new GameRun(path);
-    }
-
     [Fact]
     public void TheStoreDownloadsTheG26ModelShowsItAndKeepsItForTheNextStart()
     {
@@ -79,7 +67,7 @@ public class DownloadTest : IDisposable
     [Fact]
     public void TheMissionSelectDownloadsARegionPackWithProgressAndCancel()
     {
-        GameRun game = Returning();
+        GameRun game = GameRun.Returning();
         string screen = game.Do("wait 2", "click main_menu_play_button_bk", "click mainmission_change_region_right_button", "screen");
         Assert.Contains("label mission_title_label: Savanna", screen);
         Assert.Contains("label download_button_label: DOWNLOAD", screen);
@@ -107,7 +95,7 @@ public class DownloadTest : IDisposable
     public void TheMainMenuFetchesTheMissingModelOfTheEquippedWeapon()
     {
         File.Move(Served("Weapons/weapon_g26.assetbundle"), Served("weapon_g26.moved"));
-        GameRun game = Returning("s\tg26\t1", "s\tcurrent_use_weapon_\tg26");
+        GameRun game = GameRun.Returning("s\tg26\t1", "s\tcurrent_use_weapon_\tg26");
         string screen = game.Do("wait 3", "screen");
         Assert.Contains("dialog UINecessaryDataDownload", screen);
         Assert.Contains("label yes_or_no_title_label: DOWNLOAD FAILED", screen);
@@ -127,7 +115,7 @@ public class DownloadTest : IDisposable
     {
         File.AppendAllText(Served("Savanna/lion.assetbundle"), "# changed on the server\n");
         File.WriteAllText(Served("Savanna/scene_savanna.assetbundle_zip"), "not LZMA");
-        GameRun game = Returning();
+        GameRun game = GameRun.Returning();
         string screen = game.Do("wait 2", "click main_menu_play_button_bk", "click mainmission_change_region_right_button", "click download_button_bk", "wait 5", "screen");
         Assert.Contains("dialog YesOrNoDialog", screen);
         Assert.Contains("label yes_or_no_title_label: DOWNLOAD FAILED", screen);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +38,34 @@ public class GameRun
             }
         }
         throw new ArgumentException(name);
+    }
+
+    // A start on the saves a former session left (PlayerPrefs lines "kind<TAB>key<TAB>value"; a later line wins).
+    public static GameRun On(params string[] saves)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(path);
+        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), saves);
+        return new GameRun(path);
+    }
+
+    // A player past the tutorial who has had today's bonus and free spin, with more saves.
+    public static GameRun Returning(params string[] more)
+    {
+        string today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+        string[] saves = { "i\tbase_guide_\t1", "i\tsecond_guide_\t1", "i\tBonusCount\t0", "s\tBonusTime\t" + today,
+            "i\tlottery_free_times_\t0", "s\tFreeTime\t" + today };
+        string[] all = new string[saves.Length + more.Length];
+        saves.CopyTo(all, 0);
+        more.CopyTo(all, saves.Length);
+        return On(all);
+    }
+
+    // A value of the saves as the game last wrote them, null if none.
+    public string Saved(string key)
+    {
+        Match m = Regex.Match(File.ReadAllText(Path.Combine(DataPath, "PlayerPrefs.txt")), "\t" + Regex.Escape(key) + "\t(.*)");
+        return m.Success ? m.Groups[1].Value.Trim() : null;
     }
 
     public string Do(params string[] lines)

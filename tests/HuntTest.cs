@@ -7,26 +7,14 @@ using Xunit;
 // Issue 8: the hunt: aim, shoot, animals, results, pause, continue.
 public class HuntTest
 {
-    private static readonly string Today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-
     // A player past the tutorial (PlayerPrefs lines, more saves after), at the preview of the hunt the mission select offers.
     private static GameRun AtThePreview(params string[] more)
     {
-        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(path);
-        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), new[] { "i\tbase_guide_\t1", "i\tsecond_guide_\t1",
-            "i\tBonusCount\t0", "s\tBonusTime\t" + Today, "i\tlottery_free_times_\t0", "s\tFreeTime\t" + Today });
-        File.AppendAllLines(Path.Combine(path, "PlayerPrefs.txt"), more);
-        GameRun game = new GameRun(path);
+        GameRun game = GameRun.Returning(more);
         // the equip request's button is "continue" when the gear meets the mission, "proceed anyway" when not
         game.Do("wait 3", "click main_menu_play_button_bk", "click main_mission_next_button_bk", "click special_offer_cancel_button",
             "click choose_weapon_play_button_bk", "click equip_request_continue_button_bk", "click continue_button_bk", "wait 2");
         return game;
-    }
-
-    private static string Saved(GameRun game, string key)
-    {
-        return Regex.Match(File.ReadAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt")), "\t" + key + "\t(.*)").Groups[1].Value.Trim();
     }
 
     // Drags the view until the first living animal so named is within the pixels of the reticle (the screen's middle);
@@ -130,7 +118,7 @@ public class HuntTest
         Assert.Contains("label summoner_left_label: x 1 left.", screen);
         screen = game.Do("click ButtonTwo_use", "wait 2", "touch 400 240", "screen");
         Assert.Contains("label goal_label: Kill 2 Whitetail Deer (1/2)", screen);
-        Assert.Equal("0", Saved(game, "current_summoner_"));
+        Assert.Equal("0", game.Saved("current_summoner_"));
         screen = game.Do("wait 120", "screen");
         Assert.Contains("label price_label: 18", screen);
         Assert.Contains("button ButtonTwo_buy_use", screen);
@@ -141,7 +129,7 @@ public class HuntTest
         Assert.Contains("label reward_label: 120", screen);
         screen = game.Do("click game_over_retry_button_bk", "wait 3", "screen");
         Assert.Contains("scene Hunt_01, state GameInPreviewObject", screen);
-        Assert.Equal("13", Saved(game, "current_player_energy_"));
+        Assert.Equal("13", game.Saved("current_player_energy_"));
     }
 
     [Fact]
@@ -187,7 +175,7 @@ public class HuntTest
         screen = game.Do("click auto_aim_button", "click ButtonTwo_buy_use", "wait 10", "screen");
         Assert.Contains("state GameOver", screen);
         Assert.Contains("label UICoinsTwoLabel: 2", screen);
-        Assert.Equal("0", Saved(game, "use_auto_shot_"));
+        Assert.Equal("0", game.Saved("use_auto_shot_"));
     }
 
     [Fact]

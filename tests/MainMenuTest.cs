@@ -6,34 +6,6 @@ using Xunit;
 // Issue 5: the main menu, the tutorial's first steps, daily bonus, lottery, achievements, settings, quit.
 public class MainMenuTest
 {
-    private static readonly string Today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-
-    // A start on saves a former session left (PlayerPrefs lines "kind<TAB>key<TAB>value").
-    private static GameRun StartOn(params string[] saves)
-    {
-        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(path);
-        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), saves);
-        return new GameRun(path);
-    }
-
-    // The tutorial followed (its flags saved), today's bonus taken and, with more, today's free spin.
-    private static GameRun Returning(bool spun, params string[] more)
-    {
-        string[] saves = { "i\tbase_guide_\t1", "i\tsecond_guide_\t1", "i\tBonusCount\t0", "s\tBonusTime\t" + Today,
-            "i\tlottery_free_times_\t" + (spun ? 0 : 1), "s\tFreeTime\t" + Today };
-        string[] all = new string[saves.Length + more.Length];
-        saves.CopyTo(all, 0);
-        more.CopyTo(all, saves.Length);
-        return StartOn(all);
-    }
-
-    private static string Saved(GameRun game, string key)
-    {
-        Match m = Regex.Match(File.ReadAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt")), "\t" + key + "\t(.*)");
-        return m.Success ? m.Groups[1].Value.Trim() : null;
-    }
-
     private static string Label(string screen, string name)
     {
         return Regex.Match(screen, "(label|sprite) " + name + ": (.*)").Groups[2].Value.Trim();
@@ -42,7 +14,7 @@ public class MainMenuTest
     [Fact]
     public void MenuButtonsEscapeAndTheQuitDialog()
     {
-        GameRun game = Returning(true);
+        GameRun game = GameRun.Returning();
         string screen = game.Do("wait 3", "click main_menu_achievement_button_bk", "screen");
         Assert.Contains("state UIAchievement", screen);
         Assert.Contains("label menu_info_state: ACHIEVEMENT", screen);
@@ -114,9 +86,9 @@ public class MainMenuTest
         screen = game.Do("wait 15", "click LevelUpDialog", "screen");
         Assert.Contains("label guideContent: Hmm, seems like you have a hunter's potential.", screen);
         // the flag is saved when the player goes on
-        Assert.Null(Saved(game, "base_guide_"));
+        Assert.Null(game.Saved("base_guide_"));
         screen = game.Do("click game_over_next_button_bk", "wait 3", "screen");
-        Assert.Equal("1", Saved(game, "base_guide_"));
+        Assert.Equal("1", game.Saved("base_guide_"));
         Assert.Contains("state UIMainMission", screen);
         Assert.Contains("label guideContent: It is time to test what you have learnt.", screen);
 
@@ -130,15 +102,15 @@ public class MainMenuTest
         screen = game.Do("click choose_weapon_require_button_bk", "click weapon_upgrade_one_button_bk", "screen");
         Assert.Contains("label level_current: Lv 1", screen);
         Assert.Contains("label guideContent: Best of luck on your safari!", game.Do("click ui_top_menu_back_button_bk", "screen"));
-        Assert.Null(Saved(game, "second_guide_"));
+        Assert.Null(game.Saved("second_guide_"));
         Assert.Contains("scene Hunt_01", game.Do("click choose_weapon_play_button_bk", "click equip_request_continue_button_bk", "wait 3", "screen"));
-        Assert.Equal("1", Saved(game, "second_guide_"));
+        Assert.Equal("1", game.Saved("second_guide_"));
     }
 
     [Fact]
     public void TheDailyBonusGivesTheDayCashOnceADay()
     {
-        GameRun game = StartOn("i\tbase_guide_\t1", "i\tsecond_guide_\t1");
+        GameRun game = GameRun.On("i\tbase_guide_\t1", "i\tsecond_guide_\t1");
         string screen = game.Do("wait 3", "screen");
         Assert.Contains("state UIDailyBouns", screen);
         Assert.Contains("sprite day_bg_1: BG_todaybonus", screen);
@@ -149,20 +121,20 @@ public class MainMenuTest
         screen = game.Do("click BounsDialog", "click daily_close", "screen");
         Assert.Contains("state UIMainMenu", screen);
         Assert.Contains("label UICoinsOneLabel: 300", screen);
-        Assert.Equal("300", Saved(game, "conis_one_"));
-        Assert.Equal("0", Saved(game, "BonusCount"));
+        Assert.Equal("300", game.Saved("conis_one_"));
+        Assert.Equal("0", game.Saved("BonusCount"));
 
         // taken already: the bonus shows the day as had, with nothing to claim
         screen = game.Do("click main_menu_daily_bouns_button_bk", "screen");
         Assert.Contains("sprite day_bg_1: BG_alreadyhave", screen);
         Assert.Contains("no claim_button_bk", game.Do("click claim_button_bk"));
-        Assert.Equal("300", Saved(game, "conis_one_"));
+        Assert.Equal("300", game.Saved("conis_one_"));
     }
 
     [Fact]
     public void TheLotterySpinsFreeThenForTenGoldAndSendsThePoorToTheGoldShop()
     {
-        GameRun game = Returning(false, "i\tconis_two_\t10");
+        GameRun game = GameRun.Returning("i\tlottery_free_times_\t1", "i\tconis_two_\t10");
         string screen = game.Do("wait 3", "screen");
         Assert.Contains("state UILottery", screen);
         Assert.Contains("label free_turn: FREE", screen);
@@ -172,8 +144,8 @@ public class MainMenuTest
         string[][] keys = { new[] { "Cash", "conis_one_", "0" }, new[] { "Coins", "conis_two_", "10" }, new[] { "Anesthetic", "current_drink_", "3" },
             new[] { "Coolant", "current_battery_", "2" }, new[] { "Relive", "current_summoner_", "0" }, new[] { "aim_shoot", "use_auto_shot_", "2" } };
         string[] kept = Array.Find(keys, k => Label(screen, "reward_icon") == "UI_LotteryIcon_" + k[0]);
-        Assert.Equal(int.Parse(kept[2]) + int.Parse(Label(screen, "reward_count")), int.Parse(Saved(game, kept[1])));
-        Assert.Equal("0", Saved(game, "lottery_free_times_"));
+        Assert.Equal(int.Parse(kept[2]) + int.Parse(Label(screen, "reward_count")), int.Parse(game.Saved(kept[1])));
+        Assert.Equal("0", game.Saved("lottery_free_times_"));
 
         screen = game.Do("click BounsDialog", "screen");
         Assert.Contains("label buy_coins_label: 10", screen);
@@ -187,7 +159,7 @@ public class MainMenuTest
     [Fact]
     public void AReachedAchievementGradeIsClaimedOnce()
     {
-        GameRun game = Returning(true, "i\tach_collector\t1");
+        GameRun game = GameRun.Returning("i\tach_collector\t1");
         string screen = game.Do("wait 3", "screen");
         Assert.Contains("sprite achievement_tips: tips", screen);
         screen = game.Do("click main_menu_achievement_button_bk", "screen");
@@ -196,15 +168,15 @@ public class MainMenuTest
         screen = game.Do("click achievement_get_button", "screen");
         Assert.Contains("label UICoinsOneLabel: 300", screen);
         Assert.Contains("label description: Own 3 weapons.\nlabel progress: 1/3\nlabel reward: 800", screen);
-        Assert.Equal("0", Saved(game, "ach_collector_aim"));
+        Assert.Equal("0", game.Saved("ach_collector_aim"));
         Assert.Contains("no achievement_get_button", game.Do("click achievement_get_button"));
-        Assert.Equal("300", Saved(game, "conis_one_"));
+        Assert.Equal("300", game.Saved("conis_one_"));
     }
 
     [Fact]
     public void SettingsAreSavedForTheNextStart()
     {
-        GameRun game = Returning(true);
+        GameRun game = GameRun.Returning();
         string screen = game.Do("wait 3", "click ui_top_menu_option_button_bk", "screen");
         Assert.Contains("state UISetting", screen);
         Assert.Contains("label music_label: ON", screen);
@@ -214,7 +186,7 @@ public class MainMenuTest
         Assert.Contains("label pass_label: OFF", screen);
         Assert.Contains("label upgrade_label: ON", screen);
         Assert.Contains("state UIMainMenu", game.Do("click settting_close", "screen"));
-        Assert.Equal("0", Saved(game, "current_music_"));
+        Assert.Equal("0", game.Saved("current_music_"));
 
         game = new GameRun(game.DataPath);
         screen = game.Do("wait 3", "click ui_top_menu_option_button_bk", "click upgrade_button", "click music_button", "screen");

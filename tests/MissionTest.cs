@@ -6,28 +6,10 @@ using Xunit;
 // Issue 7: from the mission select to the hunting scene: missions, loadout, equip request, the hunt's preview.
 public class MissionTest
 {
-    private static readonly string Today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-
-    // A player who has followed the tutorial and taken today's bonus and free spin (PlayerPrefs lines), with more saves.
-    private static GameRun Returning(params string[] more)
-    {
-        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(path);
-        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), new[] { "i\tbase_guide_\t1", "i\tsecond_guide_\t1",
-            "i\tBonusCount\t0", "s\tBonusTime\t" + Today, "i\tlottery_free_times_\t0", "s\tFreeTime\t" + Today });
-        File.AppendAllLines(Path.Combine(path, "PlayerPrefs.txt"), more);
-        return new GameRun(path);
-    }
-
-    private static string Saved(GameRun game, string key)
-    {
-        return Regex.Match(File.ReadAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt")), "\t" + key + "\t(.*)").Groups[1].Value.Trim();
-    }
-
     [Fact]
     public void TheMissionSelectShowsTheRegionsAndGoesOnWithTheMission()
     {
-        GameRun game = Returning();
+        GameRun game = GameRun.Returning();
         string screen = game.Do("wait 3", "click main_menu_play_button_bk", "screen");
         Assert.Contains("state UIMainMission", screen);
         Assert.Contains("label map_name_0: Grassland", screen);
@@ -48,7 +30,7 @@ public class MissionTest
     [Fact]
     public void MedalsUnlockTheNextRegionWhoseFilesAreAskedFor()
     {
-        GameRun game = Returning("i\thave_star_count_Grassland\t5");
+        GameRun game = GameRun.Returning("i\thave_star_count_Grassland\t5");
         string screen = game.Do("wait 3", "click main_menu_play_button_bk", "screen");
         Assert.Contains("label mission_title_label: Savanna", screen);
         Assert.Contains("label download_button_label: CANCEL", screen);
@@ -60,13 +42,13 @@ public class MissionTest
         screen = game.Do("click NewMissionUnlockDialog", "screen");
         Assert.DoesNotContain("dialog NewMissionUnlockDialog", screen);
         Assert.Contains("label mission_title_label: Savanna", screen);
-        Assert.Equal("2", Saved(game, "Grasslandregion_unlock_Tips"));
+        Assert.Equal("2", game.Saved("Grasslandregion_unlock_Tips"));
     }
 
     [Fact]
     public void TheLoadoutShowsTheGearAndWhatTheMissionRequires()
     {
-        GameRun game = Returning("i\tGrasslandLevelMode\t1");
+        GameRun game = GameRun.Returning("i\tGrasslandLevelMode\t1");
         // the first loadout of a session offers a package: the player says no
         string screen = game.Do("wait 3", "click main_menu_play_button_bk", "click main_mission_next_button_bk", "click special_offer_cancel_button", "screen");
         Assert.Contains("label mission_object_label: Kill 2 Whitetail Deer", screen);
@@ -84,7 +66,7 @@ public class MissionTest
     [Fact]
     public void TheEquipRequestSellsPropsAndTheHuntStartsWithAPassSpent()
     {
-        GameRun game = Returning("i\tGrasslandLevelMode\t1", "i\tconis_one_\t400");
+        GameRun game = GameRun.Returning("i\tGrasslandLevelMode\t1", "i\tconis_one_\t400");
         string screen = game.Do("wait 3", "click main_menu_play_button_bk", "click main_mission_next_button_bk", "click special_offer_cancel_button",
             "click choose_weapon_play_button_bk", "screen");
         Assert.Contains("state UIEquipitemRequest", screen);
@@ -107,7 +89,7 @@ public class MissionTest
     [Fact]
     public void WithoutPassesTheHuntingPassDialogRefillsForFortyFiveGold()
     {
-        GameRun game = Returning("i\tcurrent_player_energy_\t0", "i\tconis_two_\t50");
+        GameRun game = GameRun.Returning("i\tcurrent_player_energy_\t0", "i\tconis_two_\t50");
         string screen = game.Do("wait 3", "click main_menu_play_button_bk", "click main_mission_next_button_bk", "click special_offer_cancel_button",
             "click choose_weapon_play_button_bk", "click equip_request_continue_button_bk", "screen");
         Assert.Contains("dialog HuntingPassDialog", screen);
@@ -117,7 +99,7 @@ public class MissionTest
         Assert.Contains("state UIEquipitemRequest", screen);
         screen = game.Do("click equip_request_continue_button_bk", "click hunting_pass_refill_button", "wait 2", "screen");
         Assert.Contains("scene Hunt_01, state GameInPreviewObject", screen);
-        Assert.Equal("5", Saved(game, "conis_two_"));
-        Assert.Equal("14", Saved(game, "current_player_energy_"));
+        Assert.Equal("5", game.Saved("conis_two_"));
+        Assert.Equal("14", game.Saved("current_player_energy_"));
     }
 }

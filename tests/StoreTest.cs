@@ -9,19 +9,7 @@ public class StoreTest
     // A player back after the tutorial, today's bonus and free spin taken, with this cash and gold saved.
     private static GameRun Returning(int cash, int gold)
     {
-        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
-        string today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-        Directory.CreateDirectory(path);
-        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), new[] { "i\tbase_guide_\t1", "i\tsecond_guide_\t1",
-            "i\tBonusCount\t0", "s\tBonusTime\t" + today, "i\tlottery_free_times_\t0", "s\tFreeTime\t" + today,
-            "i\tconis_one_\t" + cash, "i\tconis_two_\t" + gold });
-        return new GameRun(path);
-    }
-
-    private static string Saved(GameRun game, string key)
-    {
-        Match m = Regex.Match(File.ReadAllText(Path.Combine(game.DataPath, "PlayerPrefs.txt")), "\t" + key + "\t(.*)");
-        return m.Success ? m.Groups[1].Value.Trim() : null;
+        return GameRun.Returning("i\tconis_one_\t" + cash, "i\tconis_two_\t" + gold);
     }
 
     // What the Android side sends when the billing dialog has been paid (or not).
@@ -45,9 +33,9 @@ public class StoreTest
         screen = game.Do("click ShowBuyNewWeapon", "click weapon_store_equip_button_bk", "screen");
         Assert.Contains("label equip_label: Equipped", screen);
         Assert.Contains("label weapon_state: Equiped", screen);
-        Assert.Equal("1", Saved(game, "Rifle_1_A"));
-        Assert.Equal("Rifle_1_A", Saved(game, "current_use_weapon_"));
-        Assert.Equal("500", Saved(game, "conis_one_"));
+        Assert.Equal("1", game.Saved("Rifle_1_A"));
+        Assert.Equal("Rifle_1_A", game.Saved("current_use_weapon_"));
+        Assert.Equal("500", game.Saved("conis_one_"));
         // owned: nothing more to buy
         Assert.Contains("no weapon_store_buy_one_button_bk", game.Do("click weapon_store_buy_one_button_bk"));
 
@@ -61,8 +49,8 @@ public class StoreTest
         screen = game.Do("click ui_top_menu_back_button_bk", "click weapon_store_buy_two_button_bk", "click ShowBuyNewWeapon", "click weapon_store_equip_button_bk", "screen");
         Assert.Contains("label equip_label: Equipped", screen);
         Assert.Contains("label UICoinsTwoLabel: 2", screen);
-        Assert.Equal("TVG_2", Saved(game, "current_use_vision"));
-        Assert.Equal("2", Saved(game, "conis_two_"));
+        Assert.Equal("TVG_2", game.Saved("current_use_vision"));
+        Assert.Equal("2", game.Saved("conis_two_"));
     }
 
     [Fact]
@@ -115,8 +103,8 @@ public class StoreTest
         screen = game.Do("click import_wait_button", "screen");
         Assert.Contains("button weapon_upgrade_speedup_button_bk", screen);
         Assert.Contains("label UICoinsOneLabel: 0", screen);
-        Assert.Equal("1", Saved(game, "current_weapon_upgrade_wait_count_"));
-        Assert.Equal((1 + (1 << 1) + (1 << 21)).ToString(), Saved(game, "AR_1_A"));
+        Assert.Equal("1", game.Saved("current_weapon_upgrade_wait_count_"));
+        Assert.Equal((1 + (1 << 1) + (1 << 21)).ToString(), game.Saved("AR_1_A"));
 
         // started again once the time is up (the saved arrival moved back to a minute ago)
         string saves = Path.Combine(game.DataPath, "PlayerPrefs.txt");
@@ -128,8 +116,8 @@ public class StoreTest
         screen = later.Do("click import_arrives_ok_button", "screen");
         Assert.Contains("state UIWeaponUpgrade", screen);
         Assert.Contains("label value5: [000000]1.67s[-]", screen);
-        Assert.Equal("0", Saved(later, "current_weapon_upgrade_wait_count_"));
-        Assert.Equal((1 + (1 << 1) + (1 << 17) + (1 << 21)).ToString(), Saved(later, "AR_1_A"));
+        Assert.Equal("0", later.Saved("current_weapon_upgrade_wait_count_"));
+        Assert.Equal((1 + (1 << 1) + (1 << 17) + (1 << 21)).ToString(), later.Saved("AR_1_A"));
     }
 
     [Fact]
@@ -150,7 +138,7 @@ public class StoreTest
         screen = game.Do("wait 1", "screen");
         Assert.Contains("label UICoinsTwoLabel: 130", screen);
         Assert.Contains("label UICoinsOneLabel: 0", screen);
-        Assert.Equal("130", Saved(game, "conis_two_"));
+        Assert.Equal("130", game.Saved("conis_two_"));
         // the same answer again: nothing is waiting for it
         PayAnswer(game, "1,7,diamond_499");
         Assert.Contains("label UICoinsTwoLabel: 130", game.Do("wait 1", "screen"));
@@ -168,8 +156,8 @@ public class StoreTest
         screen = game.Do("click SpecialItem2", "screen");
         Assert.Contains("dialog BuyItemObject", screen);
         Assert.Contains("label UICoinsTwoLabel: 10", screen);
-        Assert.Equal("8", Saved(game, "current_drink_"));
-        Assert.Equal("7", Saved(game, "current_battery_"));
+        Assert.Equal("8", game.Saved("current_drink_"));
+        Assert.Equal("7", game.Saved("current_battery_"));
         // a second one is more than there is; the newbie pack waits for the billing SDK
         Assert.Contains("state UIGoldMenu", game.Do("click buy_item_ok_button", "click SpecialItem2", "screen"));
         screen = game.Do("click ui_top_menu_back_button_bk", "click SpecialItem0", "screen");
@@ -184,7 +172,7 @@ public class StoreTest
         screen = game.Do("click weapon_store_buy_two_button_bk", "screen");
         Assert.Contains("dialog ShowBuyNewWeapon", screen);
         Assert.Contains("label UICoinsTwoLabel: 0", screen);
-        Assert.Equal("1", Saved(game, "SG_1_A"));
+        Assert.Equal("1", game.Saved("SG_1_A"));
 
         // the armory offers the newbie pack once; it is sold through the billing SDK only
         screen = game.Do("click ShowBuyNewWeapon", "click ui_top_menu_back_button_bk", "click main_menu_play_button_bk", "click main_mission_next_button_bk", "screen");

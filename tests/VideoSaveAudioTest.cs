@@ -17,18 +17,6 @@ public class VideoSaveAudioTest
         return (int)game.Type("UnityEngine.PlayerPrefs").GetMethod("GetInt", new[] { typeof(string), typeof(int) }).Invoke(null, new object[] { key, -1 });
     }
 
-    // A player past the tutorial, today's bonus and free spin taken, with more saves (PlayerPrefs lines).
-    private static GameRun Returning(params string[] saves)
-    {
-        string path = Path.Combine(Path.GetTempPath(), "hunt-test-" + Guid.NewGuid().ToString("N"));
-        string today = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
-        Directory.CreateDirectory(path);
-        File.WriteAllLines(Path.Combine(path, "PlayerPrefs.txt"), new[] { "i\tbase_guide_\t1", "i\tsecond_guide_\t1",
-            "i\tBonusCount\t0", "s\tBonusTime\t" + today, "i\tlottery_free_times_\t0", "s\tFreeTime\t" + today });
-        File.AppendAllLines(Path.Combine(path, "PlayerPrefs.txt"), saves);
-        return new GameRun(path);
-    }
-
     // The log (standard error) written while the action runs.
     private static string Logged(Action action)
     {
@@ -79,7 +67,7 @@ public class VideoSaveAudioTest
     [Fact]
     public void ALostHuntsVideoContinuesItOnceAndTheResultsIconsVideoGivesOneGold()
     {
-        GameRun game = Returning("i\tGrasslandLevelMode\t1");
+        GameRun game = GameRun.Returning("i\tGrasslandLevelMode\t1");
         // the second mission: the auto-aim gets one of two deer, then the time runs out
         string screen = game.Do("wait 3", "click main_menu_play_button_bk", "click main_mission_next_button_bk", "click special_offer_cancel_button",
             "click choose_weapon_play_button_bk", "click continue_button_bk", "wait 2", "touch 400 240", "wait 1", "click auto_aim_button", "wait 130", "screen");
@@ -105,7 +93,7 @@ public class VideoSaveAudioTest
     [Fact]
     public void AVideoOnThePartImportBringsThePartNow()
     {
-        GameRun game = Returning("i\tconis_one_\t600");
+        GameRun game = GameRun.Returning("i\tconis_one_\t600");
         game.Do("wait 3", "click main_menu_store_button_bk", "click assaultRifle_button_bk", "click weapon_store_upgrade_button_bk");
         string screen = game.Do("click WeaponUpgradeItem15", "click weapon_upgrade_one_button_bk", "click import_video_button", "screen");
         Assert.Contains("dialog ImportTips", screen);
