@@ -161,6 +161,11 @@ public class Game
         {
             // the hunt's world as the player sees it: the animals in view, where they are on the screen
             Camera view = SingletonUnity<PlayerCamera>.Instance.camera;
+            if (SingletonUnity<ViewManager>.Exists && SingletonUnity<ViewManager>.Instance.CurrentViewMode == InfraredManager.ViewMode.Infrared)
+            {
+                // the thermal goggles on: the world in heat colours
+                sb.Append("view thermal\n");
+            }
             foreach (Animal animal in ListedUnity<Animal>.ALL)
             {
                 Vector3 p = view.WorldToScreenPoint(animal.CenterPosition);
