@@ -186,14 +186,20 @@ public class HuntTest
         string screen = game.Do("touch 400 240", "drag 0 60", "press shoot_button", "release shoot_button", "screen");
         for (int i = 0; i < 120 && !screen.Contains("state GamInAttackObject"); i++)
         {
+            // boars that calm down without charging are startled again
+            if (i % 20 == 19)
+            {
+                game.Do("press shoot_button", "release shoot_button");
+            }
             screen = game.Do("wait 0.25", "screen");
         }
         Assert.Contains("state GamInAttackObject", screen);
-        // each button comes up in turn: pressed in time, the knife wins
-        for (int i = 0; i < 40 && screen.Contains("state GamInAttackObject"); i++)
+        // each button comes up in turn: pressed in time, the knife wins (only the first boar's: the second may charge at once)
+        string one = "label goal_label: Kill 2 Wild Boars (1/2)";
+        for (int i = 0; i < 40 && !screen.Contains(one); i++)
         {
             screen = game.Do("wait 0.25", "screen");
-            for (int b = 1; b <= 4 && screen.Contains("state GamInAttackObject"); b++)
+            for (int b = 1; b <= 4 && screen.Contains("state GamInAttackObject") && !screen.Contains(one); b++)
             {
                 if (screen.Contains("sprite attack_" + b + ": UI_attack_button"))
                 {
@@ -201,10 +207,14 @@ public class HuntTest
                 }
             }
         }
-        Assert.Contains("label goal_label: Kill 2 Wild Boars (1/2)", screen);
+        Assert.Contains(one, screen);
         // the next one's buttons are left alone: it gets its teeth in and the hunt is lost, with the offer to continue
         for (int i = 0; i < 30 && !screen.Contains("state UIUseSummoner"); i++)
         {
+            if (i % 5 == 4 && screen.Contains("state GameInObject"))
+            {
+                game.Do("drag 0 60", "press shoot_button", "release shoot_button");
+            }
             screen = game.Do("wait 2", "screen");
         }
         Assert.Contains("state UIUseSummoner", screen);

@@ -31,11 +31,12 @@ public class MainMenuTest
     }
 
     // Aims at the deer nearest the reticle (the screen's middle) and shoots until one falls; a lost hunt
-    // (the deer got away: their moves differ from run to run) is tried again, as the guide asks.
+    // (the deer got away: their moves differ from run to run) is tried again, as the guide asks, for as long as it takes:
+    // a miss startles the deer out of the view's reach, and a hunt so lost takes some 25 tries.
     private static string HuntTheDeer(GameRun game)
     {
         string screen = game.Screen();
-        for (int i = 0; i < 100 && !screen.Contains("state GameLastShowObject"); i++)
+        for (int i = 0; i < 400 && !screen.Contains("state GameLastShowObject"); i++)
         {
             int dx = 9999, dy = 9999;
             foreach (Match m in Regex.Matches(screen, "animal Whitetail Deer at (\\d+) (\\d+)"))
