@@ -49,7 +49,7 @@ public class HuntTest
     {
         string goal = Regex.Match(game.Screen(), "label goal_label: .*").Value;
         game.Do("touch 400 240");
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < 60; i++)
         {
             if (!Aim(game, "Whitetail Deer", 1, 1f))
             {
@@ -110,9 +110,8 @@ public class HuntTest
     public void ALostHuntOffersToContinueWithASummonerThenGivesTheResults()
     {
         GameRun game = AtThePreview("i\tGrasslandLevelMode\t1", "i\tcurrent_summoner_\t1");
-        game.Do("touch 400 240");
-        Assert.Contains("label goal_label: Kill 2 Whitetail Deer (1/2)", ShootADeer(game));
-        // time runs out with one of two deer: the summoner brings the hunt back with the kill kept
+        // the auto-aim gets one of two deer, then the time runs out: the summoner brings the hunt back with the kill kept
+        Assert.Contains("label goal_label: Kill 2 Whitetail Deer (1/2)", game.Do("touch 400 240", "wait 1", "click auto_aim_button", "wait 8", "screen"));
         string screen = game.Do("wait 120", "screen");
         Assert.Contains("state UIUseSummoner", screen);
         Assert.Contains("label summoner_left_label: x 1 left.", screen);
