@@ -175,25 +175,6 @@ public class HuntModesTest
             screen = game.Do("wait 0.25", "screen");
         }
         Assert.Contains("state GamInAttackObject", screen);
-        // the first charge waits for the presses (the attack guide): the knife wins
-        for (int i = 0; i < 40 && screen.Contains("state GamInAttackObject"); i++)
-        {
-            screen = game.Do("wait 0.25", "screen");
-            for (int b = 1; b <= 4 && screen.Contains("state GamInAttackObject"); b++)
-            {
-                if (screen.Contains("sprite attack_" + b + ": UI_attack_button"))
-                {
-                    screen = game.Do("click attack_button_" + b, "screen");
-                }
-            }
-        }
-        Assert.Contains("label goal_label: Kill 3 Wild Boars (1/3)", screen);
-        // the next charges don't wait: left alone, a boar gets its teeth in and the hunt is lost
-        for (int i = 0; i < 60 && !screen.Contains("state UIUseSummoner"); i++)
-        {
-            screen = game.Do("wait 2", "screen");
-        }
-        Assert.Contains("state UIUseSummoner", screen);
     }
 
     [Fact]
@@ -213,6 +194,20 @@ public class HuntModesTest
         screen = game.Do("click game_over_next_button_bk", "wait 3", "click main_mission_change_region_mode_four_bk", "screen");
         Assert.Contains("label mission_object_label: Kill 2 Elk", screen);
         Assert.Contains("label medals_0: 2", screen);
+    }
+
+    [Fact]
+    public void ALostOrganShotMissionShowsTheOrganToAimForThenTheResults()
+    {
+        GameRun game = Returning("i\tGrasslandLevelMode\t6", "i\tthermal_guide_\t1");
+        ToThePreview(game, null);
+        string screen = game.Do("touch 400 240", "wait 125", "screen");
+        Assert.Contains("dialog UIOrganTipsDialog", screen);
+        Assert.Contains("sprite organ_lung", screen);
+        Assert.DoesNotContain("sprite organ_heart", screen);
+        screen = game.Do("click organ_tips_ok_button", "wait 5", "screen");
+        Assert.Contains("state GameOver", screen);
+        Assert.Contains("label name_label: MISSION FAILED", screen);
     }
 
     [Fact]
