@@ -104,12 +104,19 @@ public class Game
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
+    // NAME, or ROW/NAME: the object so named under the object ROW (rows whose buttons share their names)
     private static GameObject FindActive(string name)
     {
+        string[] path = name.Split('/');
         GameObject found = null;
         foreach (GameObject go in Engine.AllGameObjects())
         {
-            if (go.activeInHierarchy && go.name == name && (found == null || go.GetComponent<Collider>() != null))
+            Transform row = go.transform;
+            while (path.Length > 1 && row != null && row.name != path[0])
+            {
+                row = row.parent;
+            }
+            if (go.activeInHierarchy && go.name == path[path.Length - 1] && row != null && (found == null || go.GetComponent<Collider>() != null))
             {
                 found = go;
             }

@@ -65,6 +65,9 @@ public class StoreTest
         Assert.Contains("label bullet_label: 20/20", game.Do("click reload_button", "wait 2", "screen"));
         // a full magazine takes no reload
         Assert.Contains("label bullet_label: 20/20", game.Do("click reload_button", "screen"));
+        // the thermal goggles go on and off again
+        Assert.Contains("view thermal", game.Do("click thermal_button", "wait 2", "screen"));
+        Assert.DoesNotContain("view thermal", game.Do("click thermal_button", "wait 2", "screen"));
         // through the sight there is no walking
         Assert.DoesNotContain("walk_left_button", game.Do("click scope_button", "screen"));
         // held, the right button walks the camera to the path's end, where it goes
@@ -163,6 +166,11 @@ public class StoreTest
         screen = game.Do("click ui_top_menu_back_button_bk", "click SpecialItem0", "screen");
         Assert.DoesNotContain("dialog", screen);
         Assert.Contains("label UICoinsTwoLabel: 10", screen);
+        // the elite pack's VIEW shows its weapon in the store (its model waits for a download that fails here)
+        screen = game.Do("click SpecialItem1/special_view_button", "screen");
+        Assert.Contains("state UIStore", screen);
+        Assert.Contains("label weapon_name: G26 Double Barrel", screen);
+        game.Do("click yes_or_no_cancel_button", "click ui_top_menu_back_button_bk");
 
         // this week's discount: the shotgun, 12 gold less 20 %
         screen = game.Do("click ui_top_menu_back_button_bk", "click main_menu_weapon_sales_button_bk", "screen");
