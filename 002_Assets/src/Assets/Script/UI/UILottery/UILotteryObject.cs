@@ -225,7 +225,7 @@ public class UILotteryObject : UIObject
 	
 	float GetAngel(int index)
 	{
-		float tempAngel = index*360/7 + Random.Range(5,46);
+		float tempAngel = index*60 + Random.Range(5,55);
 		float tempDistance = tempAngel-turnTableControl.CurrentAngel;
 		float endAngel = 3600 - 1800+tempDistance;
 		
