@@ -21,47 +21,20 @@ namespace UnityEngine
         StopAll = 4
     }
 
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1
-    }
-
     // An event of a clip: sent to the animated GameObject when the state's time crosses it.
     public sealed class AnimationEvent
     {
-        private float mFloat;
-        private int mInt;
         private string mString;
-        private Object mObject;
-        // 0 none, 1 float, 2 int, 3 string, 4 object: the parameter last set is the one sent
+        // 0 none, 3 string: the parameter last set is the one sent
         private int mParameterKind;
 
         public string functionName = "";
         public float time;
 
-        public float floatParameter
-        {
-            get { return mFloat; }
-            set { mFloat = value; mParameterKind = 1; }
-        }
-
-        public int intParameter
-        {
-            get { return mInt; }
-            set { mInt = value; mParameterKind = 2; }
-        }
-
         public string stringParameter
         {
             get { return mString; }
             set { mString = value; mParameterKind = 3; }
-        }
-
-        public Object objectReferenceParameter
-        {
-            get { return mObject; }
-            set { mObject = value; mParameterKind = 4; }
         }
 
         internal void Send(GameObject target)
@@ -72,17 +45,8 @@ namespace UnityEngine
             }
             switch (mParameterKind)
             {
-                case 1:
-                    target.SendMessage(functionName, mFloat, SendMessageOptions.DontRequireReceiver);
-                    break;
-                case 2:
-                    target.SendMessage(functionName, mInt, SendMessageOptions.DontRequireReceiver);
-                    break;
                 case 3:
                     target.SendMessage(functionName, mString, SendMessageOptions.DontRequireReceiver);
-                    break;
-                case 4:
-                    target.SendMessage(functionName, mObject, SendMessageOptions.DontRequireReceiver);
                     break;
                 default:
                     target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
@@ -97,7 +61,6 @@ namespace UnityEngine
         private float mLength = 1f;
         private List<AnimationEvent> mEvents = new List<AnimationEvent>();
 
-        public float frameRate = 30f;
         public WrapMode wrapMode = WrapMode.Default;
 
         public AnimationClip()
@@ -180,7 +143,6 @@ namespace UnityEngine
         public float time;
         public WrapMode wrapMode;
         public int layer;
-        public AnimationBlendMode blendMode = AnimationBlendMode.Blend;
 
         internal AnimationState(string stateName, AnimationClip stateClip, bool placeholder)
         {
@@ -221,16 +183,6 @@ namespace UnityEngine
                 return len > 0f ? time / len : 0f;
             }
             set { time = value * length; }
-        }
-
-        public float normalizedSpeed
-        {
-            get
-            {
-                float len = length;
-                return len > 0f ? speed / len : 0f;
-            }
-            set { speed = value * length; }
         }
 
         internal void Halt()
@@ -399,12 +351,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name)
-        {
-            AnimationState state = Find(name);
-            return state != null && state.enabled;
-        }
-
         public AnimationClip GetClip(string name)
         {
             AnimationState state = Find(name);
@@ -413,20 +359,6 @@ namespace UnityEngine
                 return null;
             }
             return state.clip;
-        }
-
-        public int GetClipCount()
-        {
-            int count = 0;
-            List<AnimationState> states = States;
-            for (int i = 0; i < states.Count; i++)
-            {
-                if (!states[i].mPlaceholder)
-                {
-                    count++;
-                }
-            }
-            return count;
         }
 
         public void AddClip(AnimationClip newClip, string newName)

@@ -31,11 +31,6 @@ namespace UnityEngine
 			Engine.QueueLoad(Engine.SceneName(index), false, null);
 		}
 
-		public static void LoadLevelAdditive(string name)
-		{
-			Engine.QueueLoad(name, true, null);
-		}
-
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -70,24 +65,9 @@ namespace UnityEngine
 			get { return Engine.s_LoadedLevel; }
 		}
 
-		public static int levelCount
-		{
-			get { return Engine.SceneCount; }
-		}
-
-		public static bool isLoadingLevel
-		{
-			get { return Engine.IsLoadPending; }
-		}
-
 		public static bool isPlaying
 		{
 			get { return true; }
-		}
-
-		public static bool isEditor
-		{
-			get { return false; }
 		}
 
 		// The game's own platform; the host feeds touches as well as the mouse.
@@ -117,25 +97,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath
-		{
-			get
-			{
-				string path = Path.Combine(persistentDataPath, "cache");
-				Directory.CreateDirectory(path);
-				return path;
-			}
-		}
-
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
 			Engine.QuitRequested = true;
 		}
-
-		public static int targetFrameRate = -1;
-
-		public static bool runInBackground;
 
 		public static void OpenURL(string url)
 		{
@@ -160,39 +126,6 @@ namespace UnityEngine
 		public static int graphicsMemorySize
 		{
 			get { return 512; }
-		}
-
-		public static int processorCount
-		{
-			get { return Environment.ProcessorCount; }
-		}
-
-		public static string deviceModel
-		{
-			get { return "PC"; }
-		}
-
-		public static string deviceName
-		{
-			get { return Environment.MachineName; }
-		}
-
-		public static string operatingSystem
-		{
-			get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; }
-		}
-
-		public static string deviceUniqueIdentifier
-		{
-			get
-			{
-				uint hash = 2166136261;
-				foreach (char ch in Environment.MachineName)
-				{
-					hash = (hash ^ ch) * 16777619;
-				}
-				return hash.ToString("x8");
-			}
 		}
 	}
 }

@@ -81,11 +81,6 @@ namespace UnityEngine
 			return Find(name) != null;
 		}
 
-		public Object mainAsset
-		{
-			get { return m_Sections.Count > 0 ? Load(m_Sections[0].Name) : null; }
-		}
-
 		public Object Load(string name)
 		{
 			return Load(name, typeof(Object));
@@ -116,14 +111,6 @@ namespace UnityEngine
 		public T Load<T>(string name) where T : Object
 		{
 			return Load(name, typeof(T)) as T;
-		}
-
-		public AssetBundleRequest LoadAsync(string name, Type type)
-		{
-			AssetBundleRequest request = new AssetBundleRequest();
-			request.m_Asset = Load(name, type);
-			Engine.CompleteAtFrameEnd(request);
-			return request;
 		}
 
 		Object LoadSection(Section s)
@@ -159,16 +146,6 @@ namespace UnityEngine
 				s.Loaded = null;
 			}
 			m_Sections.Clear();
-		}
-	}
-
-	public sealed class AssetBundleRequest : AsyncOperation
-	{
-		internal Object m_Asset;
-
-		public Object asset
-		{
-			get { return m_Asset; }
 		}
 	}
 }

@@ -1,18 +1,9 @@
-// Stand-in for UnityEngine.Camera, CameraClearFlags and DepthTextureMode (the Unity engine is not available here).
+// Stand-in for UnityEngine.Camera and DepthTextureMode (the Unity engine is not available here).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	[Flags]
 	public enum DepthTextureMode
 	{
@@ -32,12 +23,8 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float depth;
 		public int cullingMask = -1;
-		public int eventMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public RenderTexture targetTexture;
 		public DepthTextureMode depthTextureMode;
-		public bool hdr;
 		// Normalized viewport rectangle on the target.
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
@@ -69,16 +56,6 @@ namespace UnityEngine
 		public static Camera mainCamera
 		{
 			get { return main; }
-		}
-
-		public static Camera[] allCameras
-		{
-			get { return Live().ToArray(); }
-		}
-
-		public static int allCamerasCount
-		{
-			get { return Live().Count; }
 		}
 
 		// Enabled cameras on live active objects, in the order the objects were made.
@@ -165,11 +142,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void ResetAspect()
-		{
-			mCustomAspect = false;
-		}
-
 		// ---- matrices ----
 
 		public Matrix4x4 projectionMatrix
@@ -193,11 +165,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void ResetProjectionMatrix()
-		{
-			mCustomProjection = false;
-		}
-
 		// World to camera space (unscaled transform, z flipped).
 		public Matrix4x4 worldToCameraMatrix
 		{
@@ -214,11 +181,6 @@ namespace UnityEngine
 				mWorldToCamera = value;
 				mCustomWorldToCamera = true;
 			}
-		}
-
-		public void ResetWorldToCameraMatrix()
-		{
-			mCustomWorldToCamera = false;
 		}
 
 		public Matrix4x4 cameraToWorldMatrix
@@ -246,11 +208,6 @@ namespace UnityEngine
 		{
 			Vector3 view = ViewportToCameraPoint(position.x, position.y, position.z);
 			return cameraToWorldMatrix.MultiplyPoint(view);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
 		}
 
 		public Vector3 ScreenToViewportPoint(Vector3 position)

@@ -40,11 +40,6 @@ namespace UnityEngine
 			return Cast(ray.origin, ray.direction, 0f, maxDistance, out hitInfo);
 		}
 
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			return bounds.ClosestPoint(position);
-		}
-
 		// Enabled, alive, on an object active in the scene (not a prefab template).
 		internal bool IsLive()
 		{
@@ -243,7 +238,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 
 		bool HasMeshBounds
 		{

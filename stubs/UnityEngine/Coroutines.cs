@@ -33,7 +33,6 @@ namespace UnityEngine
 		internal bool m_IsDone;
 		internal float m_Progress;
 
-		public bool allowSceneActivation = true;
 		public int priority;
 
 		public bool isDone
@@ -89,22 +88,11 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public double time;
-			public float repeat;
 			public bool cancelled;
 		}
 
 		static readonly List<Coroutine> s_Running = new List<Coroutine>();
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-
-		internal static void Reset()
-		{
-			foreach (Coroutine c in s_Running)
-			{
-				c.m_Done = true;
-			}
-			s_Running.Clear();
-			s_Invokes.Clear();
-		}
 
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
@@ -284,13 +272,12 @@ namespace UnityEngine
 
 		// ---- Invoke ----
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			InvokeEntry e = new InvokeEntry();
 			e.owner = owner;
 			e.method = method;
 			e.time = Time.s_Time + time;
-			e.repeat = repeat;
 			s_Invokes.Add(e);
 		}
 
@@ -332,14 +319,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (e.repeat > 0f)
-				{
-					e.time += e.repeat;
-				}
-				else
-				{
-					e.cancelled = true;
-				}
+				e.cancelled = true;
 				Messages.CallByName(e.owner, e.method);
 			}
 			s_Invokes.RemoveAll(IsCancelled);

@@ -24,7 +24,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, string> s_SceneTexts = new Dictionary<string, string>();
 		internal static string s_LoadedLevelName = string.Empty;
 		internal static int s_LoadedLevel = -1;
-		internal static double s_LevelLoadTime;
 
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
@@ -105,12 +104,6 @@ namespace UnityEngine
 			LoadNow(firstScene, false);
 		}
 
-		// Live objects from a text in the prefab form, outside any scene load (Awake and OnEnable run).
-		public static GameObject[] Spawn(string text)
-		{
-			return Build(text, "Engine.Spawn");
-		}
-
 		static GameObject[] Build(string text, string source)
 		{
 			List<GameObject> roots = PrefabLoader.Load(text, source);
@@ -132,7 +125,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.s_FrameCount++;
-			Time.s_UnscaledDeltaTime = FrameTime;
 			Time.s_DeltaTime = FrameTime * Time.s_TimeScale;
 			Time.s_Time += Time.s_DeltaTime;
 			Time.s_RealTime += FrameTime;
@@ -178,32 +170,6 @@ namespace UnityEngine
 			{
 				Frame();
 			}
-		}
-
-		// Destroys everything and clears time; the registered scenes stay.
-		public static void Reset()
-		{
-			foreach (GameObject go in s_Objects.ToArray())
-			{
-				if (!go.m_Destroyed && go.m_Transform.m_Parent == null)
-				{
-					DestroyNow(go);
-				}
-			}
-			s_Objects.Clear();
-			s_Behaviours.Clear();
-			s_BuiltIns.Clear();
-			s_DestroyQueue.Clear();
-			s_Loads.Clear();
-			s_Operations.Clear();
-			Coroutines.Reset();
-			Time.Reset();
-			Resources.ResetCache();
-			PlayerPrefs.ResetCache();
-			QuitRequested = false;
-			s_LoadedLevelName = string.Empty;
-			s_LoadedLevel = -1;
-			s_LevelLoadTime = 0;
 		}
 
 		// The live objects (inactive ones too), in creation order.
@@ -669,19 +635,9 @@ namespace UnityEngine
 
 		// ---- levels ----
 
-		internal static int SceneCount
-		{
-			get { return s_SceneNames.Count; }
-		}
-
 		internal static string SceneName(int index)
 		{
 			return index >= 0 && index < s_SceneNames.Count ? s_SceneNames[index] : "#" + index;
-		}
-
-		internal static bool IsLoadPending
-		{
-			get { return s_Loads.Count > 0; }
 		}
 
 		internal static void QueueLoad(string name, bool additive, AsyncOperation op)
@@ -733,7 +689,6 @@ namespace UnityEngine
 				Compact();
 				s_LoadedLevelName = name;
 				s_LoadedLevel = s_SceneNames.IndexOf(name);
-				s_LevelLoadTime = Time.s_Time;
 			}
 			Build(text, "scene " + name);
 			if (!additive)

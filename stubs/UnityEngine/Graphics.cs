@@ -33,24 +33,11 @@ namespace UnityEngine
         {
             return proj;
         }
-
-        public static void PushMatrix()
-        {
-        }
-
-        public static void PopMatrix()
-        {
-        }
-
-        public static void LoadOrtho()
-        {
-        }
     }
 
     public class GUITexture : Behaviour
     {
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-        public Rect pixelInset;
     }
 }

@@ -59,7 +59,6 @@ namespace UnityEngine
 
 		static readonly HashSet<KeyCode> sKeysHeld = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> sKeysUp = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> sKeysUpPending = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition
@@ -82,29 +81,14 @@ namespace UnityEngine
 			return button == 0 && sMouseUp;
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			return sKeysHeld.Contains(key) || (key == KeyCode.Mouse0 && sMouseHeld);
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return sKeysDown.Contains(key) || (key == KeyCode.Mouse0 && sMouseDown);
 		}
 
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return sKeysUp.Contains(key) || (key == KeyCode.Mouse0 && sMouseUp);
-		}
-
 		public static bool anyKey
 		{
 			get { return sKeysHeld.Count > 0 || sMouseHeld; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return sKeysDown.Count > 0 || sMouseDown; }
 		}
 
 		public static int touchCount
@@ -194,7 +178,6 @@ namespace UnityEngine
 				else
 				{
 					sKeysHeld.Remove(key);
-					sKeysUp.Add(key);
 				}
 			}
 		}
@@ -213,27 +196,10 @@ namespace UnityEngine
 			sFramePosition = sMousePosition;
 
 			sKeysDown.Clear();
-			sKeysUp.Clear();
 			foreach (KeyCode key in sKeysUpPending)
 			{
 				sKeysHeld.Remove(key);
-				sKeysUp.Add(key);
 			}
-			sKeysUpPending.Clear();
-		}
-
-		// Nothing held (the engine's reset).
-		internal static void Reset()
-		{
-			sMousePosition = Vector3.zero;
-			sFramePosition = Vector3.zero;
-			sMouseHeld = false;
-			sMouseDown = false;
-			sMouseUp = false;
-			sMouseUpPending = false;
-			sKeysHeld.Clear();
-			sKeysDown.Clear();
-			sKeysUp.Clear();
 			sKeysUpPending.Clear();
 		}
 	}

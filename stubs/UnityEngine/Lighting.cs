@@ -11,13 +11,6 @@ namespace UnityEngine
         Area = 3
     }
 
-    public enum LightShadows
-    {
-        None = 0,
-        Hard = 1,
-        Soft = 2
-    }
-
     public enum FogMode
     {
         Linear = 1,
@@ -29,10 +22,7 @@ namespace UnityEngine
     {
         public LightType type = LightType.Point;
         public Color color = new Color(1f, 1f, 1f, 1f);
-        public float intensity = 1f;
         public float range = 10f;
-        public float spotAngle = 30f;
-        public LightShadows shadows = LightShadows.None;
         public int cullingMask = -1;
     }
 
@@ -60,7 +50,7 @@ namespace UnityEngine
             Reset();
         }
 
-        // Back to the defaults (for the engine's reset).
+        // Back to the defaults.
         internal static void Reset()
         {
             fog = false;
@@ -78,8 +68,6 @@ namespace UnityEngine
 
     public sealed class LightmapData
     {
-        public Texture2D lightmapFar;
-        public Texture2D lightmapNear;
     }
 
     public sealed class LightmapSettings : Object
@@ -90,11 +78,6 @@ namespace UnityEngine
         {
             get { return sLightmaps; }
             set { sLightmaps = value ?? new LightmapData[0]; }
-        }
-
-        internal static void Reset()
-        {
-            sLightmaps = new LightmapData[0];
         }
     }
 }

@@ -1,16 +1,8 @@
 // Stand-in for UnityEngine.Material, Shader and the textures (the Unity engine is not available here): plain holders of what is set.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
     public enum TextureWrapMode
     {
         Repeat = 0,
@@ -37,23 +29,13 @@ namespace UnityEngine
         Default = 7
     }
 
-    // Shader.Find answers a shader of every name (the same object for the same name); globals are kept by name.
+    // Shader.Find answers a shader of every name (the same object for the same name).
     public sealed class Shader : Object
     {
         private static Dictionary<string, Shader> sShaders = new Dictionary<string, Shader>();
-        private static Dictionary<string, float> sGlobalFloats = new Dictionary<string, float>();
-        private static Dictionary<string, Color> sGlobalColors = new Dictionary<string, Color>();
-        private static Dictionary<string, Vector4> sGlobalVectors = new Dictionary<string, Vector4>();
-
-        public int maximumLOD = -1;
 
         public Shader()
         {
-        }
-
-        public bool isSupported
-        {
-            get { return true; }
         }
 
         public static Shader Find(string name)
@@ -72,59 +54,17 @@ namespace UnityEngine
             return shader;
         }
 
-        // Forgets the global values (for the engine's reset).
-        internal static void Reset()
-        {
-            sGlobalFloats.Clear();
-            sGlobalColors.Clear();
-            sGlobalVectors.Clear();
-        }
-
         public static void SetGlobalFloat(string propertyName, float value)
         {
-            sGlobalFloats[propertyName] = value;
-        }
-
-        public static float GetGlobalFloat(string propertyName)
-        {
-            float value;
-            return sGlobalFloats.TryGetValue(propertyName, out value) ? value : 0f;
-        }
-
-        public static void SetGlobalColor(string propertyName, Color value)
-        {
-            sGlobalColors[propertyName] = value;
-        }
-
-        public static Color GetGlobalColor(string propertyName)
-        {
-            Color value;
-            return sGlobalColors.TryGetValue(propertyName, out value) ? value : new Color(0f, 0f, 0f, 0f);
-        }
-
-        public static void SetGlobalVector(string propertyName, Vector4 value)
-        {
-            sGlobalVectors[propertyName] = value;
-        }
-
-        public static Vector4 GetGlobalVector(string propertyName)
-        {
-            Vector4 value;
-            return sGlobalVectors.TryGetValue(propertyName, out value) ? value : Vector4.zero;
         }
     }
 
     public class Material : Object
     {
         private Shader mShader;
-        private int mRenderQueue = -1;
         private Dictionary<string, Color> mColors = new Dictionary<string, Color>();
         private Dictionary<string, float> mFloats = new Dictionary<string, float>();
-        private Dictionary<string, Vector4> mVectors = new Dictionary<string, Vector4>();
-        private Dictionary<string, Matrix4x4> mMatrices = new Dictionary<string, Matrix4x4>();
         private Dictionary<string, Texture> mTextures = new Dictionary<string, Texture>();
-        private Dictionary<string, Vector2> mOffsets = new Dictionary<string, Vector2>();
-        private Dictionary<string, Vector2> mScales = new Dictionary<string, Vector2>();
 
         public Material()
         {
@@ -155,13 +95,6 @@ namespace UnityEngine
             set { mShader = value; }
         }
 
-        // Unity's shaders answer 2000 (Geometry) unless the queue is set.
-        public int renderQueue
-        {
-            get { return mRenderQueue >= 0 ? mRenderQueue : 2000; }
-            set { mRenderQueue = value; }
-        }
-
         public Color color
         {
             get { return GetColor("_Color"); }
@@ -172,26 +105,6 @@ namespace UnityEngine
         {
             get { return GetTexture("_MainTex"); }
             set { SetTexture("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
-        public bool HasProperty(string propertyName)
-        {
-            return propertyName == "_Color" || propertyName == "_MainTex"
-                || mColors.ContainsKey(propertyName) || mFloats.ContainsKey(propertyName)
-                || mVectors.ContainsKey(propertyName) || mMatrices.ContainsKey(propertyName)
-                || mTextures.ContainsKey(propertyName);
         }
 
         public void SetColor(string propertyName, Color value)
@@ -227,26 +140,8 @@ namespace UnityEngine
             return (int)GetFloat(propertyName);
         }
 
-        public void SetVector(string propertyName, Vector4 value)
-        {
-            mVectors[propertyName] = value;
-        }
-
-        public Vector4 GetVector(string propertyName)
-        {
-            Vector4 value;
-            return mVectors.TryGetValue(propertyName, out value) ? value : Vector4.zero;
-        }
-
         public void SetMatrix(string propertyName, Matrix4x4 value)
         {
-            mMatrices[propertyName] = value;
-        }
-
-        public Matrix4x4 GetMatrix(string propertyName)
-        {
-            Matrix4x4 value;
-            return mMatrices.TryGetValue(propertyName, out value) ? value : Matrix4x4.identity;
         }
 
         public void SetTexture(string propertyName, Texture value)
@@ -260,39 +155,12 @@ namespace UnityEngine
             return mTextures.TryGetValue(propertyName, out value) ? value : null;
         }
 
-        public void SetTextureOffset(string propertyName, Vector2 value)
-        {
-            mOffsets[propertyName] = value;
-        }
-
-        public Vector2 GetTextureOffset(string propertyName)
-        {
-            Vector2 value;
-            return mOffsets.TryGetValue(propertyName, out value) ? value : Vector2.zero;
-        }
-
-        public void SetTextureScale(string propertyName, Vector2 value)
-        {
-            mScales[propertyName] = value;
-        }
-
-        public Vector2 GetTextureScale(string propertyName)
-        {
-            Vector2 value;
-            return mScales.TryGetValue(propertyName, out value) ? value : new Vector2(1f, 1f);
-        }
-
         public void CopyPropertiesFromMaterial(Material source)
         {
             mShader = source.mShader;
-            mRenderQueue = source.mRenderQueue;
             mColors = new Dictionary<string, Color>(source.mColors);
             mFloats = new Dictionary<string, float>(source.mFloats);
-            mVectors = new Dictionary<string, Vector4>(source.mVectors);
-            mMatrices = new Dictionary<string, Matrix4x4>(source.mMatrices);
             mTextures = new Dictionary<string, Texture>(source.mTextures);
-            mOffsets = new Dictionary<string, Vector2>(source.mOffsets);
-            mScales = new Dictionary<string, Vector2>(source.mScales);
         }
     }
 
@@ -302,9 +170,7 @@ namespace UnityEngine
         private int mWidth = 2;
         private int mHeight = 2;
 
-        public FilterMode filterMode = FilterMode.Bilinear;
         public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
-        public int anisoLevel = 1;
 
         public Texture()
         {
@@ -325,7 +191,6 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        private Color[] mPixels;
         private TextureFormat mFormat = TextureFormat.ARGB32;
 
         public Texture2D()
@@ -350,51 +215,6 @@ namespace UnityEngine
             get { return mFormat; }
         }
 
-        private Color[] Pixels
-        {
-            get
-            {
-                int count = Math.Max(0, width * height);
-                if (mPixels == null || mPixels.Length != count)
-                {
-                    mPixels = new Color[count];
-                }
-                return mPixels;
-            }
-        }
-
-        // Coordinates are clamped to the texture, as a clamped texture is read.
-        public Color GetPixel(int x, int y)
-        {
-            if (width <= 0 || height <= 0)
-            {
-                return new Color(0f, 0f, 0f, 0f);
-            }
-            x = Math.Max(0, Math.Min(width - 1, x));
-            y = Math.Max(0, Math.Min(height - 1, y));
-            return Pixels[y * width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= width || y >= height)
-            {
-                return;
-            }
-            Pixels[y * width + x] = color;
-        }
-
-        public Color[] GetPixels()
-        {
-            return (Color[])Pixels.Clone();
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            Color[] pixels = Pixels;
-            Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
-        }
-
         public void Apply()
         {
         }
@@ -406,8 +226,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        private bool mCreated;
-
         public static RenderTexture active;
 
         public int depth;
@@ -428,18 +246,7 @@ namespace UnityEngine
 
         public bool Create()
         {
-            mCreated = true;
             return true;
-        }
-
-        public void Release()
-        {
-            mCreated = false;
-        }
-
-        public bool IsCreated()
-        {
-            return mCreated;
         }
 
         public static RenderTexture GetTemporary(int width, int height)
@@ -457,14 +264,6 @@ namespace UnityEngine
             RenderTexture texture = new RenderTexture(width, height, depthBuffer, format);
             texture.Create();
             return texture;
-        }
-
-        public static void ReleaseTemporary(RenderTexture temp)
-        {
-            if (temp != null)
-            {
-                temp.Release();
-            }
         }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal bool m_Running;
 
-		public bool useGUILayout = true;
-
 		// ---- coroutines ----
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -58,12 +56,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			Coroutines.AddInvoke(this, methodName, time, 0f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Coroutines.AddInvoke(this, methodName, time, repeatRate);
+			Coroutines.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke()

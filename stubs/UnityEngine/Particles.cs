@@ -24,9 +24,6 @@ namespace UnityEngine
         public float playbackSpeed = 1f;
         public float startDelay;
         public float startLifetime = 5f;
-        public float startSpeed = 5f;
-        public float startSize = 1f;
-        public Color startColor = new Color(1f, 1f, 1f, 1f);
         public bool enableEmission = true;
         public float emissionRate = 10f;
 
@@ -40,20 +37,10 @@ namespace UnityEngine
             get { return mPlaying && mPaused; }
         }
 
-        public bool isStopped
-        {
-            get { return !mPlaying; }
-        }
-
         public float time
         {
             get { return mTime; }
             set { mTime = Math.Max(0f, value); }
-        }
-
-        public int particleCount
-        {
-            get { return mAges.Count; }
         }
 
         private ParticleSystem[] Family(bool withChildren)

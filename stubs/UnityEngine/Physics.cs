@@ -46,18 +46,12 @@ namespace UnityEngine
 		{
 			get { return m_Collider != null ? m_Collider.attachedRigidbody : null; }
 		}
-
-		// The colliders here are boxes, spheres and capsules: no triangles, no texture coordinates.
-		public Vector2 textureCoord { get { return Vector2.zero; } }
-		public int triangleIndex { get { return -1; } }
 	}
 
 	// Ray and sphere casts against the live colliders (Collider.Live), with their real shapes.
 	public class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 

@@ -36,27 +36,6 @@ namespace UnityEngine
 			set { m_Distance = value; }
 		}
 
-		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint)
-		{
-			m_Normal = inNormal.normalized;
-			m_Distance = -Vector3.Dot(m_Normal, inPoint);
-		}
-
-		public float GetDistanceToPoint(Vector3 inPt)
-		{
-			return Vector3.Dot(m_Normal, inPt) + m_Distance;
-		}
-
-		public bool GetSide(Vector3 inPt)
-		{
-			return GetDistanceToPoint(inPt) > 0f;
-		}
-
-		public bool SameSide(Vector3 inPt0, Vector3 inPt1)
-		{
-			return GetSide(inPt0) == GetSide(inPt1);
-		}
-
 		// As Unity: false when parallel or the plane is behind; enter is then 0 or negative.
 		public bool Raycast(Ray ray, out float enter)
 		{

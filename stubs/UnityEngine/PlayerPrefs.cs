@@ -20,12 +20,6 @@ namespace UnityEngine
 		static Dictionary<string, Entry> s_Entries;
 		static string s_File;
 
-		internal static void ResetCache()
-		{
-			s_Entries = null;
-			s_File = null;
-		}
-
 		static Dictionary<string, Entry> Entries()
 		{
 			if (s_Entries != null)
@@ -141,11 +135,6 @@ namespace UnityEngine
 		{
 			Entry e = Get(key, 's');
 			return e != null ? e.Value : defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return key != null && Entries().ContainsKey(key);
 		}
 
 		public static void DeleteKey(string key)

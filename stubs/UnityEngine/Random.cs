@@ -29,12 +29,6 @@ namespace UnityEngine
 			s3 = s2 * 1812433253u + 1u;
 		}
 
-		// Back to the start seed (the engine's reset).
-		internal static void Reset()
-		{
-			InitState(DefaultSeed);
-		}
-
 		static uint NextUInt()
 		{
 			uint t = s0 ^ (s0 << 11);
@@ -74,26 +68,6 @@ namespace UnityEngine
 				float angle = value * 2f * Mathf.PI;
 				float r = Mathf.Sqrt(value);
 				return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = Range(-1f, 1f);
-				float angle = value * 2f * Mathf.PI;
-				float r = Mathf.Sqrt(1f - z * z);
-				return new Vector3(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r, z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				float r = Mathf.Pow(value, 1f / 3f);
-				return onUnitSphere * r;
 			}
 		}
 

@@ -156,11 +156,6 @@ namespace UnityEngine
             }
         }
 
-        public int vertexCount
-        {
-            get { return mVertices.Length; }
-        }
-
         public Bounds bounds
         {
             get { return mBounds; }

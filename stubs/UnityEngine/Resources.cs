@@ -251,9 +251,5 @@ namespace UnityEngine
 			Engine.CompleteAtFrameEnd(op);
 			return op;
 		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
 	}
 }

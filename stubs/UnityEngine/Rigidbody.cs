@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public bool useGravity = true;
 		bool mKinematic;
 
@@ -78,16 +77,6 @@ namespace UnityEngine
 					velocity += force;
 					break;
 			}
-		}
-
-		public void MovePosition(Vector3 position)
-		{
-			transform.position = position;
-		}
-
-		public void MoveRotation(Quaternion rot)
-		{
-			transform.rotation = rot;
 		}
 
 		internal override void EngineUpdate(float dt)

@@ -8,33 +8,14 @@ namespace UnityEngine
 		internal static double s_RealTime;
 		internal static double s_FixedTime;
 		internal static float s_DeltaTime;
-		internal static float s_UnscaledDeltaTime;
 		internal static int s_FrameCount;
 		internal static float s_TimeScale = 1f;
 		internal static float s_FixedDeltaTime = 0.02f;
 		internal static bool s_InFixedStep;
 
-		internal static void Reset()
-		{
-			s_Time = 0;
-			s_RealTime = 0;
-			s_FixedTime = 0;
-			s_DeltaTime = 0f;
-			s_UnscaledDeltaTime = 0f;
-			s_FrameCount = 0;
-			s_TimeScale = 1f;
-			s_FixedDeltaTime = 0.02f;
-			s_InFixedStep = false;
-		}
-
 		public static float time
 		{
 			get { return s_InFixedStep ? (float)s_FixedTime : (float)s_Time; }
-		}
-
-		public static float timeSinceLevelLoad
-		{
-			get { return (float)(s_Time - Engine.s_LevelLoadTime); }
 		}
 
 		public static float deltaTime
@@ -42,25 +23,10 @@ namespace UnityEngine
 			get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; }
 		}
 
-		public static float unscaledDeltaTime
-		{
-			get { return s_UnscaledDeltaTime; }
-		}
-
-		public static float smoothDeltaTime
-		{
-			get { return s_DeltaTime; }
-		}
-
 		public static float fixedDeltaTime
 		{
 			get { return s_FixedDeltaTime; }
 			set { s_FixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
-		}
-
-		public static float fixedTime
-		{
-			get { return (float)s_FixedTime; }
 		}
 
 		public static float timeScale
@@ -70,11 +36,6 @@ namespace UnityEngine
 		}
 
 		public static float realtimeSinceStartup
-		{
-			get { return (float)s_RealTime; }
-		}
-
-		public static float unscaledTime
 		{
 			get { return (float)s_RealTime; }
 		}

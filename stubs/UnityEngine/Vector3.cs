@@ -131,16 +131,6 @@ namespace UnityEngine
 			return onNormal * Dot(vector, onNormal) / sqr;
 		}
 
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			return -2f * Dot(inNormal, inDirection) * inNormal + inDirection;
-		}
-
 		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
 		{
 			if (vector.sqrMagnitude > maxLength * maxLength)
@@ -254,13 +244,6 @@ namespace UnityEngine
 				currentVelocity = deltaTime > 0f ? (output - originalTo) / deltaTime : zero;
 			}
 			return output;
-		}
-
-		public static void OrthoNormalize(ref Vector3 normal, ref Vector3 tangent)
-		{
-			normal.Normalize();
-			tangent = ProjectOnPlane(tangent, normal);
-			tangent.Normalize();
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }

@@ -17,18 +17,12 @@ public class UIAnchor : MonoBehaviour
 	}
 
 	public Side side = Side.Center;
-	public bool halfPixelOffset = true;
 	public bool runOnlyOnce = true;
 
 	/// <summary>
 	/// Offset as a fraction of the container's (or screen's) size.
 	/// </summary>
 	public Vector2 relativeOffset = Vector2.zero;
-
-	/// <summary>
-	/// Offset in pixels.
-	/// </summary>
-	public Vector2 pixelOffset = Vector2.zero;
 
 	Camera mCamera;
 	GameObject mContainer;

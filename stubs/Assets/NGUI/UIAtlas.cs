@@ -38,12 +38,6 @@ public class UIAtlas : MonoBehaviour
 		get { return spriteMaterial.mainTexture; }
 	}
 
-	public List<UISpriteData> spriteList
-	{
-		get { return mSprites; }
-		set { mSprites = (value != null) ? value : new List<UISpriteData>(); }
-	}
-
 	public UISpriteData GetSprite(string name)
 	{
 		if (string.IsNullOrEmpty(name) || mSprites == null)

@@ -15,33 +15,6 @@ public class UIButton : UIButtonColor
 	protected UISprite mSprite;
 
 	/// <summary>
-	/// The sprite shown in the normal state.
-	/// </summary>
-	public string normalSprite
-	{
-		get
-		{
-			if (!mInitDone)
-			{
-				OnInit();
-			}
-			return mNormalSprite;
-		}
-		set
-		{
-			if (!mInitDone)
-			{
-				OnInit();
-			}
-			mNormalSprite = value;
-			if (mState == State.Normal)
-			{
-				SetSprite(value);
-			}
-		}
-	}
-
-	/// <summary>
 	/// Whether the button takes presses and clicks. As NGUI: the collider's enabled state when there is a
 	/// collider (setting it turns the collider on or off), else the component's.
 	/// </summary>

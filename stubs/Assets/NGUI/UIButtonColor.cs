@@ -20,33 +20,6 @@ public class UIButtonColor : MonoBehaviour
 	protected bool mInitDone = false;
 	protected UIWidget mWidget;
 
-	/// <summary>
-	/// The widget's color in the normal state.
-	/// </summary>
-	public Color defaultColor
-	{
-		get
-		{
-			if (!mInitDone)
-			{
-				OnInit();
-			}
-			return mDefaultColor;
-		}
-		set
-		{
-			if (!mInitDone)
-			{
-				OnInit();
-			}
-			mDefaultColor = value;
-			if (mState == State.Normal)
-			{
-				ApplyColor(value);
-			}
-		}
-	}
-
 	public State state
 	{
 		get { return mState; }

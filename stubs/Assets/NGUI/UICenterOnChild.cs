@@ -13,11 +13,6 @@ public class UICenterOnChild : MonoBehaviour
 	UIScrollView mScrollView;
 	GameObject mCenteredObject;
 
-	public GameObject centeredObject
-	{
-		get { return mCenteredObject; }
-	}
-
 	protected virtual void OnEnable()
 	{
 		Recenter();

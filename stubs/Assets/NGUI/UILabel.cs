@@ -3,28 +3,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect
-	{
-		None,
-		Shadow,
-		Outline,
-	}
-
-	public enum Overflow
-	{
-		ShrinkContent,
-		ClampContent,
-		ResizeFreely,
-		ResizeHeight,
-	}
-
 	[SerializeField] string mText = "";
-	[SerializeField] int mFontSize = 16;
-	[SerializeField] int mMaxLineCount = 0;
-	[SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
-	[SerializeField] Effect mEffectStyle = Effect.None;
-	[SerializeField] Color mEffectColor = Color.black;
-	[SerializeField] bool mApplyGradient = false;
 	[SerializeField] Color mGradientTop = Color.white;
 	[SerializeField] Color mGradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
@@ -34,74 +13,6 @@ public class UILabel : UIWidget
 		set
 		{
 			mText = (value != null) ? value : "";
-			MarkAsChanged();
-		}
-	}
-
-	/// <summary>
-	/// The text as it would be printed (no markup handling here).
-	/// </summary>
-	public string processedText
-	{
-		get { return mText; }
-	}
-
-	public int fontSize
-	{
-		get { return mFontSize; }
-		set
-		{
-			mFontSize = value;
-			MarkAsChanged();
-		}
-	}
-
-	public int maxLineCount
-	{
-		get { return mMaxLineCount; }
-		set
-		{
-			mMaxLineCount = value;
-			MarkAsChanged();
-		}
-	}
-
-	public Overflow overflowMethod
-	{
-		get { return mOverflow; }
-		set
-		{
-			mOverflow = value;
-			MarkAsChanged();
-		}
-	}
-
-	public Effect effectStyle
-	{
-		get { return mEffectStyle; }
-		set
-		{
-			mEffectStyle = value;
-			MarkAsChanged();
-		}
-	}
-
-	public Color effectColor
-	{
-		get { return mEffectColor; }
-		set
-		{
-			mEffectColor = value;
-			MarkAsChanged();
-		}
-	}
-
-	public bool applyGradient
-	{
-		get { return mApplyGradient; }
-		set
-		{
-			mApplyGradient = value;
 			MarkAsChanged();
 		}
 	}

@@ -12,9 +12,4 @@ public abstract class UIRect : MonoBehaviour
 	/// Alpha with the parent panels' alpha applied.
 	/// </summary>
 	public abstract float finalAlpha { get; }
-
-	public Transform cachedTransform
-	{
-		get { return transform; }
-	}
 }

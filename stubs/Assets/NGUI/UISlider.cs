@@ -23,19 +23,6 @@ public class UISlider : MonoBehaviour
 	int mFullSize = 0;
 	bool mStarted = false;
 
-	/// <summary>
-	/// The widget that shows the value.
-	/// </summary>
-	public UIWidget foregroundWidget
-	{
-		get { return mFG; }
-		set
-		{
-			mFG = value;
-			mFullSize = 0;
-		}
-	}
-
 	public FillDirection fillDirection
 	{
 		get { return mFill; }
@@ -61,15 +48,6 @@ public class UISlider : MonoBehaviour
 			mValue = Mathf.Clamp01(value);
 			ForceUpdate();
 		}
-	}
-
-	/// <summary>
-	/// The older name of value.
-	/// </summary>
-	public float sliderValue
-	{
-		get { return value; }
-		set { this.value = value; }
 	}
 
 	protected virtual void Start()

@@ -20,25 +20,6 @@ public class UISpriteAnimation : MonoBehaviour
 		get { return mSpriteNames.Count; }
 	}
 
-	public int framesPerSecond
-	{
-		get { return mFPS; }
-		set { mFPS = value; }
-	}
-
-	public string namePrefix
-	{
-		get { return mPrefix; }
-		set
-		{
-			if (mPrefix != value)
-			{
-				mPrefix = value;
-				RebuildSpriteList();
-			}
-		}
-	}
-
 	public bool loop
 	{
 		get { return mLoop; }

@@ -22,9 +22,6 @@ public class UIStretch : MonoBehaviour
 	/// </summary>
 	public Vector2 relativeSize = Vector2.one;
 
-	public Vector2 initialSize = Vector2.one;
-	public Vector2 borderPadding = Vector2.zero;
-
 	Camera mCamera;
 	GameObject mContainer;
 

@@ -49,15 +49,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Where the tween is, 0 (from) to 1 (to).
-	/// </summary>
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	protected virtual void Start()
 	{
 		Update();
