@@ -26,21 +26,11 @@ namespace UnityEngine
 			Engine.QueueLoad(name, false, null);
 		}
 
-		public static void LoadLevel(int index)
-		{
-			Engine.QueueLoad(Engine.SceneName(index), false, null);
-		}
-
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
 			Engine.QueueLoad(name, false, op);
 			return op;
-		}
-
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			return LoadLevelAsync(Engine.SceneName(index));
 		}
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string name)
@@ -50,19 +40,9 @@ namespace UnityEngine
 			return op;
 		}
 
-		public static AsyncOperation LoadLevelAdditiveAsync(int index)
-		{
-			return LoadLevelAdditiveAsync(Engine.SceneName(index));
-		}
-
 		public static string loadedLevelName
 		{
 			get { return Engine.s_LoadedLevelName; }
-		}
-
-		public static int loadedLevel
-		{
-			get { return Engine.s_LoadedLevel; }
 		}
 
 		public static bool isPlaying

@@ -20,10 +20,8 @@ namespace UnityEngine
 
 		static string s_AssetsRoot;
 
-		static readonly List<string> s_SceneNames = new List<string>();
 		static readonly Dictionary<string, string> s_SceneTexts = new Dictionary<string, string>();
 		internal static string s_LoadedLevelName = string.Empty;
-		internal static int s_LoadedLevel = -1;
 
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
@@ -88,13 +86,8 @@ namespace UnityEngine
 		}
 
 		// A scene the game can load by name (Application.LoadLevel), in the prefab text form.
-		// Its index (Application.loadedLevel) is the order of registration.
 		public static void RegisterScene(string name, string sceneText)
 		{
-			if (!s_SceneTexts.ContainsKey(name))
-			{
-				s_SceneNames.Add(name);
-			}
 			s_SceneTexts[name] = sceneText;
 		}
 
@@ -635,11 +628,6 @@ namespace UnityEngine
 
 		// ---- levels ----
 
-		internal static string SceneName(int index)
-		{
-			return index >= 0 && index < s_SceneNames.Count ? s_SceneNames[index] : "#" + index;
-		}
-
 		internal static void QueueLoad(string name, bool additive, AsyncOperation op)
 		{
 			PendingLoad p = new PendingLoad();
@@ -688,13 +676,8 @@ namespace UnityEngine
 				}
 				Compact();
 				s_LoadedLevelName = name;
-				s_LoadedLevel = s_SceneNames.IndexOf(name);
 			}
 			Build(text, "scene " + name);
-			if (!additive)
-			{
-				Messages.SendToAll("OnLevelWasLoaded", s_LoadedLevel);
-			}
 		}
 	}
 }
