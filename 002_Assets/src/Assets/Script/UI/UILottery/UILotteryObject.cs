@@ -225,7 +225,8 @@ public class UILotteryObject : UIObject
 	
 	float GetAngel(int index)
 	{
-		float tempAngel = index*60 + Random.Range(5,55);
+		float sector = 360f / rewardType.Length;
+		float tempAngel = index*sector + Random.Range(5f, sector - 5f);
 		float tempDistance = tempAngel-turnTableControl.CurrentAngel;
 		float endAngel = 3600 - 1800+tempDistance;
 		
