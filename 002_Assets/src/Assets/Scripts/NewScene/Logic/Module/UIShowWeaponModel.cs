@@ -270,7 +270,7 @@ public class UIShowWeaponModel : SingletonUnity<UIShowWeaponModel>
         int muzzleId = PlayerDataManager.GetUpgrade(state, 5);
         WeaponData weaponData = mWeaponTableData.GetUpdateWeaponData(5, muzzleId);
         bool isExistMuzzle = mWeaponTableData.GetUpdatePartState(5);
-        if (muzzleLevel != muzzleId && muzzleParentTransform != null && isExistMuzzle)
+        if (muzzleLevel != muzzleId && muzzleParentTransform != null && muzzleParentTransform != mCurrentShowWeapon.transform && isExistMuzzle)
         {
             if (weaponData != null)
             {
@@ -323,7 +323,7 @@ public class UIShowWeaponModel : SingletonUnity<UIShowWeaponModel>
         int magazineId = PlayerDataManager.GetUpgrade(state, 3);
         weaponData = mWeaponTableData.GetUpdateWeaponData(3, magazineId);
         bool isExistMagazine = mWeaponTableData.GetUpdatePartState(3);
-        if (magazineLevel != magazineId && magazineParentTransform != null && isExistMagazine)
+        if (magazineLevel != magazineId && magazineParentTransform != null && magazineParentTransform != mCurrentShowWeapon.transform && isExistMagazine)
         {
             if (weaponData != null)
             {
@@ -376,7 +376,7 @@ public class UIShowWeaponModel : SingletonUnity<UIShowWeaponModel>
         int se = PlayerDataManager.GetUpgrade(state, 2);
         weaponData = mWeaponTableData.GetUpdateWeaponData(2, se);
         bool isExistSight = mWeaponTableData.GetUpdatePartState(2);
-        if (sightLevel != se && SightParentTransform != null && isExistSight)
+        if (sightLevel != se && SightParentTransform != null && SightParentTransform != mCurrentShowWeapon.transform && isExistSight)
         {
             if (weaponData != null)
             {
