@@ -106,7 +106,7 @@ public class GameOverObject : UIObject
         {
             PlayerDataManager.SetRifleGuideState(true);
         }
-        if (!PlayerDataManager.GetRifleGuideState() && levelData.LevelName == PlayerDataManager.ThremalHelpName)
+        if (!PlayerDataManager.GetThermalGuideState() && levelData.LevelName == PlayerDataManager.ThremalHelpName)
         {
             PlayerDataManager.SetThermalGuideState(true);
         }
