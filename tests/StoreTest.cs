@@ -121,6 +121,10 @@ public class StoreTest
         Assert.Contains("label value5: [000000]1.67s[-]", screen);
         Assert.Equal("0", later.Saved("current_weapon_upgrade_wait_count_"));
         Assert.Equal((1 + (1 << 1) + (1 << 17) + (1 << 21)).ToString(), later.Saved("AR_1_A"));
+        // from the armory the upgrades switch again between weapon, goggles and vehicle
+        screen = later.Do("click ui_top_menu_back_button_bk", "click main_menu_play_button_bk", "click main_mission_next_button_bk",
+            "click special_offer_cancel_button", "click choose_weapon_upgrade_button_bk", "screen");
+        Assert.Contains("label type_one_label: Goggles Upgrade", screen);
     }
 
     [Fact]

@@ -147,6 +147,8 @@ public class UIWeaponUpgradeObject : UIObject
 
     void InitUpgradeType(int type, LevelData levelData)
     {
+        NGUITools.SetActive(ChangeWeaponButtonOneObject, true);
+        NGUITools.SetActive(ChangeWeaponButtonTwoObject, true);
         switch (type)
         {
             case 0:
@@ -281,6 +283,7 @@ public class UIWeaponUpgradeObject : UIObject
         myItemPool.RecyleItem(ItemList);
         ItemList.Clear();
         currentLevel = -1;
+        arriveUpgradeIndex = -1;
 
         InitItem();
     }
