@@ -36,6 +36,7 @@ public class YesOrNoDialog : Dialog {
 	}
 	private void InitDialog(int type,params object[] objects)
 	{
+			CancelButtonObject.SetActiveRecursively(true);
 			switch(type)
 			{
 				case 0:
