@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// Issue 9: asset bundles fetched from the asset server: here its stand-in (stubs/AssetServer) serving a copy of its files,
+// Asset bundles fetched from the asset server: here its stand-in (stubs/AssetServer) serving a copy of its files,
 // started by each test and pointed at by the start's setting GAME_ASSET_URI.
 public class DownloadTest : IDisposable
 {

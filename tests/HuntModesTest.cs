@@ -4,7 +4,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue J15: the mission modes beyond the plain hunt: waves, the truck, random (ducks), special, challenge, thermal view.
+// The mission modes beyond the plain hunt: waves, the truck, random (ducks), special, challenge, thermal view.
 public class HuntModesTest
 {
     // A player past the tutorial, at the main menu.

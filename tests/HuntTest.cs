@@ -4,7 +4,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 8: the hunt: aim, shoot, animals, results, pause, continue.
+// The hunt: aim, shoot, animals, results, pause, continue.
 public class HuntTest
 {
     // A player past the tutorial (PlayerPrefs lines, more saves after), at the preview of the hunt the mission select offers.

@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 5: the main menu, the tutorial's first steps, daily bonus, lottery, achievements, settings, quit.
+// The main menu, the tutorial's first steps, daily bonus, lottery, achievements, settings, quit.
 public class MainMenuTest
 {
     private static string Label(string screen, string name)

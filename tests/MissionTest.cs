@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 7: from the mission select to the hunting scene: missions, loadout, equip request, the hunt's preview.
+// From the mission select to the hunting scene: missions, loadout, equip request, the hunt's preview.
 public class MissionTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 6: the weapon store, the test range, weapon upgrades and part imports, the cash and gold stores, the special offers.
+// The weapon store, the test range, weapon upgrades and part imports, the cash and gold stores, the special offers.
 public class StoreTest
 {
     // A player back after the tutorial, today's bonus and free spin taken, with this cash and gold saved.

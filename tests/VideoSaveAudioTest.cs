@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// Issue 10: video-ad rewards, saved progress across starts, music and sounds.
+// Video-ad rewards, saved progress across starts, music and sounds.
 public class VideoSaveAudioTest
 {
     // What the Android side sends (UnitySendMessage) when a video has been watched to the end.
