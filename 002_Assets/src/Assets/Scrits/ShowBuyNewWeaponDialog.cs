@@ -123,9 +123,9 @@ public class ShowBuyNewWeaponDialog : Dialog {
 			time += Time.deltaTime * 0.1f;
 			time = Mathf.Repeat(time,1);
 			
-			float esialutation = weaponShowCurve.Evaluate(time);
+			float evaluation = weaponShowCurve.Evaluate(time);
 			
-			weaponObject.transform.eulerAngles = new Vector3(0,esialutation*30.0f,0); 
+			weaponObject.transform.eulerAngles = new Vector3(0,evaluation*30.0f,0); 
 
 		}
 	}

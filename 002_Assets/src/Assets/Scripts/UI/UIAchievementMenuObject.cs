@@ -270,8 +270,8 @@ public class UIAchievementMenuObject : UIObject {
 
 
             ItemList.Add(item);
-            AchievementItem baveldRewardItem = item.GetComponent<AchievementItem>();
-            baveldRewardItem.InitItem(achievementDataList[i], this);
+            AchievementItem achievementItem = item.GetComponent<AchievementItem>();
+            achievementItem.InitItem(achievementDataList[i], this);
 
 
         }
