@@ -165,6 +165,29 @@ public class HuntModesTest
     }
 
     [Fact]
+    public void OnAPhoneWithTheLeastMemoryTheDuckHuntAsksForFewerDucks()
+    {
+        // the machine's memory decides the performance level: under 768 MB it is the lowest
+        AppContext.SetData("GCHeapHardLimit", (ulong)700 * 1024 * 1024);
+        GC.RefreshMemoryLimit();
+        try
+        {
+            GameRun game = Returning("i\tplayer_level_\t2", "i\tplayer_level_value_\t100", "i\tuse_auto_shot_\t5");
+            ToThePreview(game, "main_mission_change_region_mode_two_bk");
+            game.Do("touch 400 240");
+            AutoShoot(game, "Whitetail Deer");
+            AutoShoot(game, "Whitetail Deer");
+            game.Do("wait 15", "click game_over_next_button_bk", "wait 3");
+            Assert.Contains("label object_label: Kill 4 Mallard Ducks", ToThePreview(game, "main_mission_change_region_mode_two_bk"));
+        }
+        finally
+        {
+            AppContext.SetData("GCHeapHardLimit", (ulong)0);
+            GC.RefreshMemoryLimit();
+        }
+    }
+
+    [Fact]
     public void ASpecialHuntSendsWavesOfBoarsOneOfWhichChargesTheHunter()
     {
         GameRun game = Returning("i\tplayer_level_\t3", "i\tplayer_level_value_\t250");
